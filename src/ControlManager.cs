@@ -8,6 +8,14 @@ using System.Timers;
 
 namespace guie
 {
+	public class ControlStruct
+	{
+		public Control ctrl;
+		public ControlType prop;
+		public string type;
+		public BoxSelection selection;
+	}
+
 	public class ControlManager
 	{
 		private bool do_resize_free_bottom_right;
@@ -579,7 +587,7 @@ namespace guie
 						int move_x = 0;
 						int move_y = 0;
 					
-						if(Settings.SNAP)
+						if(snapToGrid)
 						{
 							if (ctype.Location.X % 2 != 0)
 								move_x -= 1;
@@ -696,7 +704,7 @@ namespace guie
 
 					// Snapping is applied to the control's new top-left, not to the mouse
 					// position.
-					if (Settings.SNAP)
+					if (snapToGrid)
 						new_loc = GetGridPoint(new_loc);
 
 					// GetPoint subtracted the combo offset from combobox positions, so it is added

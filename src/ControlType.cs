@@ -176,6 +176,241 @@ namespace guie
 	  	}
 	}
 	
+	public class ButtonType : ControlType {
+		
+		private Button ctrl;
+		
+		public ButtonType(Button ctrl) : base(ctrl) {
+			this.ctrl = ctrl;
+		}
+		
+		public string Text {
+			get {
+				return ctrl.Text;
+			} set {
+				ctrl.Text = value;
+			}
+		}
+		public Drawing.Color BackColor {
+			get {
+				return ctrl.BackColor;
+			} set {
+				ctrl.BackColor = value;
+			}
+		}
+		public Drawing.Color ForeColor {
+			get {
+				return ctrl.ForeColor;
+			} set {
+				ctrl.ForeColor = value;
+			}
+		}
+		public Drawing.Font Font {
+			get {
+				return ctrl.Font;
+			} set {
+				ctrl.Font = value;
+			}
+		}
+	}
+	
+	public class LabelType : ControlType {
+		
+		private Label ctrl;
+		
+		public LabelType(Label ctrl) : base(ctrl) {
+			this.ctrl = ctrl;
+		}
+		
+		public string Text {
+			get {
+				return ctrl.Text;
+			} set {
+				ctrl.Text = value;
+			}
+		}
+		public Drawing.Color BackColor {
+			get {
+				return ctrl.BackColor;
+			} set {
+				ctrl.BackColor = value;
+			}
+		}
+		public Drawing.Color ForeColor {
+			get {
+				return ctrl.ForeColor;
+			} set {
+				ctrl.ForeColor = value;
+			}
+		}
+		public Drawing.Font Font {
+			get {
+				return ctrl.Font;
+			} set {
+				ctrl.Font = value;
+			}
+		}
+	}
+	
+	public class TextBoxType : ControlType {
+		
+		private TextBox ctrl;
+		
+		public TextBoxType(TextBox ctrl) : base(ctrl) {
+			this.ctrl = ctrl;
+		}
+		
+		public string Text {
+			get {
+				return ctrl.Text;
+			} set {
+				ctrl.Text = value;
+			}
+		}
+		public Drawing.Color BackColor {
+			get {
+				return ctrl.BackColor;
+			} set {
+				ctrl.BackColor = value;
+			}
+		}
+		public Drawing.Color ForeColor {
+			get {
+				return ctrl.ForeColor;
+			} set {
+				ctrl.ForeColor = value;
+			}
+		}
+		public Drawing.Font Font {
+			get {
+				return ctrl.Font;
+			} set {
+				ctrl.Font = value;
+			}
+		}
+		public bool Multiline {
+			get {
+				return ctrl.Multiline;
+			} set {
+				ctrl.Multiline = value;
+			}
+		}
+	}
+	
+	public class CheckBoxType : ControlType {
+		
+		private CheckBox ctrl;
+		
+		public CheckBoxType(CheckBox ctrl) : base(ctrl) {
+			this.ctrl = ctrl;
+		}
+		
+		public string Text {
+			get {
+				return ctrl.Text;
+			} set {
+				ctrl.Text = value;
+			}
+		}
+		public Drawing.Color BackColor {
+			get {
+				return ctrl.BackColor;
+			} set {
+				ctrl.BackColor = value;
+			}
+		}
+		public Drawing.Color ForeColor {
+			get {
+				return ctrl.ForeColor;
+			} set {
+				ctrl.ForeColor = value;
+			}
+		}
+		public Drawing.Font Font {
+			get {
+				return ctrl.Font;
+			} set {
+				ctrl.Font = value;
+			}
+		}
+		public bool Value {
+			get {
+				return ctrl.Checked;
+			} set {
+				ctrl.Checked = value;
+			}
+		}
+	}
+	
+	public class RadioButtonType : ControlType {
+		
+		private RadioButton ctrl;
+		
+		public RadioButtonType(RadioButton ctrl) : base(ctrl) {
+			this.ctrl = ctrl;
+		}
+		
+		public string Text {
+			get {
+				return ctrl.Text;
+			} set {
+				ctrl.Text = value;
+			}
+		}
+		public Drawing.Color BackColor {
+			get {
+				return ctrl.BackColor;
+			} set {
+				ctrl.BackColor = value;
+			}
+		}
+		public Drawing.Color ForeColor {
+			get {
+				return ctrl.ForeColor;
+			} set {
+				ctrl.ForeColor = value;
+			}
+		}
+		public Drawing.Font Font {
+			get {
+				return ctrl.Font;
+			} set {
+				ctrl.Font = value;
+			}
+		}
+		public bool Value {
+			get {
+				return ctrl.Checked;
+			} set {
+				ctrl.Checked = value;
+			}
+		}
+	}
+	
+	public class PictureBoxType : ControlType {
+		
+		private PictureBox ctrl;
+		
+		public PictureBoxType(PictureBox ctrl) : base(ctrl) {
+			this.ctrl = ctrl;
+		}
+		
+		public Drawing.Image Image {
+			get {
+				return ctrl.Image;
+			} set {
+				ctrl.Image = value;
+			}
+		}
+		public Drawing.Color BackColor {
+			get {
+				return ctrl.BackColor;
+			} set {
+				ctrl.BackColor = value;
+			}
+		}
+	}
+	
 	public class ListBoxType : ControlType {
 		
 		private ListBox ctrl;

@@ -7,6 +7,12 @@ using System.Xml;
 
 namespace guie
 {
+	public class ControlXML
+	{
+		public string type;
+		public Hashtable prop;
+	}
+
 	/// <summary>
 	/// Exporter base class
 	/// </summary>

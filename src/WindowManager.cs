@@ -20,6 +20,17 @@ namespace guie
         public string name;
     }
 
+    public class WindowStruct
+    {
+        public string id;
+        public guiForm guiform;
+        public ArrayList squares;
+        public PictureBox pbSqr;
+        public ControlManager control_manager;
+        public guiFormType props;
+        public TimeTravel traveler;
+    }
+
 	/**
 	 * Arranges interaction between GUI form and GUI properties.
 	 */

@@ -1,0 +1,331 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace guie.Tests
+{
+	public class DesignTests
+	{
+		[Fact]
+		public void EveryToolboxKindIsMadeAndRegistered()
+		{
+			string[] kinds = { "Button", "Label", "TextBox", "CheckBox", "RadioButton", "ListBox", "ComboBox",
+				"ListView", "TreeView", "ProgressBar", "PictureBox", "TrackBar", "Calendar", "GroupBox",
+				"Open Dialog", "Save Dialog", "Color Dialog", "Folder Browser Dialog", "Font Dialog" };
+			Type[] wrappers = { typeof(ButtonType), typeof(LabelType), typeof(TextBoxType), typeof(CheckBoxType),
+				typeof(RadioButtonType), typeof(ListBoxType), typeof(ComboBoxType), typeof(ListViewType),
+				typeof(TreeViewType), typeof(ProgressBarType), typeof(PictureBoxType), typeof(TrackBarType),
+				typeof(MonthCalendarType), typeof(GroupBoxType), typeof(DialogOpenType), typeof(DialogSaveType),
+				typeof(DialogColorType), typeof(DialogFolderBrowserType), typeof(DialogFontType) };
+			Design d = new Design();
+
+			for (int i = 0; i < kinds.Length; i++)
+				d.manager.MakeControl(d.id, kinds[i], false);
+
+			Assert.Equal(kinds.Length, d.Controls.controls.Count);
+			for (int i = 0; i < kinds.Length; i++)
+			{
+				ControlStruct cstruct = (ControlStruct)d.Controls.controls[i];
+				Assert.IsType(wrappers[i], cstruct.prop);
+				Assert.Same(d.Window.guiform, cstruct.ctrl.Parent);
+				Assert.Same(d.Window.guiform, cstruct.selection.Parent);
+				Assert.True(d.added.Contains(cstruct));
+			}
+		}
+
+		[Fact]
+		public void DrawnRectangleGivesLocationAndSize()
+		{
+			Design d = new Design();
+
+			ControlStruct button = d.Draw("Button", 120, 90, 40, 60);
+
+			Assert.Equal(new Rectangle(40, 60, 80, 30), button.ctrl.Bounds);
+			Assert.Equal(new Point(40 - Settings.CTRL_OFFSET_X, 60 - Settings.CTRL_OFFSET_Y), button.prop.Location);
+		}
+
+		/// <summary>
+		/// Several kinds of value: text, items, nested tree nodes, a colour, a font, a control in a
+		/// group box, and the form's own properties.
+		/// </summary>
+		internal static Design Sample()
+		{
+			Design d = new Design();
+			d.Window.props.Caption = "Sample";
+			d.Window.props.Size = new Size(420, 320);
+			ButtonType button = (ButtonType)d.Draw("Button", 20, 40, 120, 70).prop;
+			button.Text = "Press";
+			button.BackColor = Color.FromArgb(255, 0, 0);
+			button.Font = new Font("Arial", 12f);
+			TextBoxType text = (TextBoxType)d.Draw("TextBox", 20, 80, 160, 100).prop;
+			text.Text = "hello";
+			text.Multiline = true;
+			((ListBoxType)d.Draw("ListBox", 200, 40, 300, 120).prop).Items = new string[] { "one", "two" };
+			TreeNode root = new TreeNode("root");
+			root.Nodes.Add("leaf");
+			root.Nodes[0].Nodes.Add("deep");
+			((TreeViewType)d.Draw("TreeView", 200, 130, 300, 200).prop).Nodes.Add(root);
+			d.Draw("Calendar", 320, 40, 400, 120);
+			d.Draw("GroupBox", 20, 150, 180, 280);
+			ControlStruct label = d.Draw("Label", 40, 180, 120, 200);
+			((LabelType)label.prop).Text = "inside";
+			label.prop.SetGroupName("groupbox1");
+			d.Controls.DoGroupAssosciation();
+			return d;
+		}
+
+		[Fact]
+		public void SavedDesignOpensWithTheSameControlsAndValues()
+		{
+			Design d = Sample();
+			string file = Files.Temp("sample.guiml");
+			Assert.True(d.manager.guimlSave(d.id, file));
+
+			Design e = new Design();
+			Assert.True(e.manager.guimlOpen(e.id, file));
+
+			Assert.Equal("Sample", e.Window.props.Caption);
+			Assert.Equal(new Size(420, 320), e.Window.props.Size);
+			Assert.Equal(d.Controls.controls.Count, e.Controls.controls.Count);
+			for (int i = 0; i < d.Controls.controls.Count; i++)
+			{
+				ControlStruct a = (ControlStruct)d.Controls.controls[i];
+				ControlStruct b = (ControlStruct)e.Controls.controls[i];
+				Assert.Equal(a.type, b.type);
+				Assert.Equal(a.prop.Name, b.prop.Name);
+				Assert.Equal(a.ctrl.Bounds, b.ctrl.Bounds);
+			}
+			ButtonType button = (ButtonType)e.Controls.GetStruct("button1").prop;
+			Assert.Equal("Press", button.Text);
+			Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), button.BackColor.ToArgb());
+			Assert.Equal(12f, button.Font.Size);
+			Assert.Equal("hello", ((TextBoxType)e.Controls.GetStruct("textbox1").prop).Text);
+			Assert.True(((TextBoxType)e.Controls.GetStruct("textbox1").prop).Multiline);
+			Assert.Equal(new string[] { "one", "two" }, ((ListBoxType)e.Controls.GetStruct("listbox1").prop).Items);
+			TreeNodeCollection nodes = ((TreeViewType)e.Controls.GetStruct("treeview1").prop).Nodes;
+			Assert.Equal("root", nodes[0].Text);
+			Assert.Equal("deep", nodes[0].Nodes[0].Nodes[0].Text);
+			ControlStruct label = e.Controls.GetStruct("label1");
+			Assert.Same(e.Controls.GetStruct("groupbox1").ctrl, label.ctrl.Parent);
+			Assert.Equal("groupbox1", label.prop.GroupName);
+		}
+
+		static string Export(GuiTypeEnum type, string guiml)
+		{
+			string output = guiml + "." + type;
+			Assert.True(new GUICreatorFactory(type).GUIMLManager.Export(guiml, output));
+			return File.ReadAllText(output);
+		}
+
+		[Fact]
+		public void ExportWritesEachLanguagesLines()
+		{
+			Settings.TABTYPE = TabTypeEnum.Tab;
+			string file = Files.Temp("sample.guiml");
+			Design d = Sample();
+			Assert.True(d.manager.guimlSave(d.id, file));
+
+			string py = Export(GuiTypeEnum.wxPython, file);
+			Assert.Contains("\t\twx.Frame.__init__(self, parent, -1, 'Sample', wx.DefaultPosition, (420, 320), style=wx.CLOSE_BOX | wx.SYSTEM_MENU | wx.CAPTION | wx.RESIZE_BORDER | 0 | 0 | wx.MAXIMIZE_BOX | wx.MINIMIZE_BOX)", py);
+			Assert.Contains("\t\tself.button1 = wx.Button(self.panel, -1, 'Press', (15,17), (100, 30))", py);
+			Assert.Contains("\t\tself.button1.SetBackgroundColour(wx.Colour(255, 0, 0))", py);
+			Assert.Contains("\t\tself.textbox1 = wx.TextCtrl(self.panel, -1, 'hello', (15,57), size=(140, ", py);
+			Assert.Contains(", style=wx.TE_MULTILINE)", py);
+			Assert.Contains("\t\tself.listbox1_list = ['one','two']", py);
+			Assert.Contains("\t\tself.treeview1_0 = self.treeview1.AppendItem(self.treeview1_root, \"root\")", py);
+			Assert.Contains("\t\tself.treeview1_000 = self.treeview1.AppendItem(self.treeview1_00, \"deep\")", py);
+			Assert.Contains("\t\tdt_Today = wx.DateTimeFromDMY(", py);
+
+			Assert.Contains("\t\t@button1 = Button.new(@panel, -1, 'Press', Point.new(15,17), Size.new(100, 30))", Export(GuiTypeEnum.wxRuby, file));
+			Assert.Contains("\t\t$this->{button1} = Wx::Button->new($panel, -1, 'Press',[15,17], [100, 30]);", Export(GuiTypeEnum.wxPerl, file));
+			string ipy = Export(GuiTypeEnum.IronPython, file);
+			Assert.Contains("\t\tself.button1 = Button(Text='Press', Location=Point(15,17), Size=Size(100, 30))", ipy);
+			Assert.Contains("\t\tself.groupbox1.Controls.Add(self.label1)", ipy);
+		}
+
+		[Fact]
+		public void ExportedWxPythonScriptCompiles()
+		{
+			Settings.TABTYPE = TabTypeEnum.Space;
+			Settings.NUMSPACE = 4;
+			Design d = Sample();
+			string file = Files.Temp("sample.guiml");
+			d.manager.guimlSave(d.id, file);
+			string script = Path.ChangeExtension(file, "py");
+			Assert.True(new GUICreatorFactory(GuiTypeEnum.wxPython).GUIMLManager.Export(file, script));
+			Settings.TABTYPE = TabTypeEnum.Tab;
+
+			Assert.Contains("\n        self.button1 = wx.Button(", File.ReadAllText(script));
+			Process python = Process.Start(new ProcessStartInfo("python3", "-m py_compile \"" + script + "\"") { UseShellExecute = false });
+			python.WaitForExit();
+			Assert.Equal(0, python.ExitCode);
+		}
+
+		[Fact]
+		public void ArrowKeysMoveByOneOrByTheGrid()
+		{
+			Design d = new Design();
+			ControlStruct button = d.Draw("Button", 40, 60, 120, 90);
+			d.Controls.DrawSelection(button);
+
+			d.Key(Keys.Right);
+			Assert.Equal(new Point(41, 60), button.ctrl.Location);
+
+			d.manager.SetSnapToGrid(d.Window, true);
+			d.Key(Keys.Down);
+			Assert.Equal(new Point(41, 60 + Settings.SNAP_TO_GRID), button.ctrl.Location);
+			Assert.Equal(new Point(41 - Settings.CONTROL_SELECTION_SIZE / 2, 60 + Settings.SNAP_TO_GRID - Settings.CONTROL_SELECTION_SIZE / 2), button.selection.Location);
+		}
+
+		[Fact]
+		public void AlignLeftsLinesUpTheSelection()
+		{
+			Design d = new Design();
+			ControlStruct a = d.Draw("Button", 40, 40, 120, 70);
+			ControlStruct b = d.Draw("Label", 90, 100, 150, 120);
+			d.SelectAll();
+
+			d.manager.AlignLefts(d.Window);
+
+			Assert.Equal(40, a.ctrl.Left);
+			Assert.Equal(40, b.ctrl.Left);
+		}
+
+		[Fact]
+		public void CopyAndPasteThroughTheKeys()
+		{
+			Design d = new Design();
+			ControlStruct button = d.Draw("Button", 40, 40, 120, 70);
+			((ButtonType)button.prop).Text = "Copy me";
+			d.Controls.DrawSelection(button);
+
+			d.Key(Keys.ControlKey, Keys.C, Keys.ControlKey, Keys.V);
+
+			ControlStruct copy = d.Controls.GetStruct("button2");
+			Assert.Equal("Copy me", ((ButtonType)copy.prop).Text);
+			Assert.Equal(new Point(50, 50), copy.ctrl.Location);
+		}
+
+		[Fact]
+		public void UndoAndRedoAMove()
+		{
+			Design d = new Design();
+			ControlStruct button = d.Draw("Button", 40, 40, 120, 70);
+			d.Controls.DrawSelection(button);
+			int steps = d.undoCount;
+			d.Key(Keys.Right);
+			Assert.Equal(steps + 1, d.undoCount);
+
+			d.Window.traveler.Undo();
+			Assert.Equal(new Point(40, 40), button.ctrl.Location);
+			Assert.Equal(1, d.redoCount);
+
+			d.Window.traveler.Redo();
+			Assert.Equal(new Point(41, 40), button.ctrl.Location);
+			Assert.Equal(0, d.redoCount);
+		}
+
+		[Fact]
+		public void UndoBringsADeletedControlBack()
+		{
+			Design d = new Design();
+			ControlStruct button = d.Draw("Button", 40, 40, 120, 70);
+
+			d.Controls.ClearSingleControl(button.ctrl);
+			Assert.Null(button.ctrl.Parent);
+
+			d.Window.traveler.Undo();
+			Assert.Same(d.Window.guiform, button.ctrl.Parent);
+			Assert.Same(d.Window.guiform, button.selection.Parent);
+			Assert.True(d.Controls.controls.Contains(button));
+		}
+
+		[Fact]
+		public void ACutOfTwoControlsIsOneStep()
+		{
+			Design d = new Design();
+			ControlStruct a = d.Draw("Button", 40, 40, 120, 70);
+			ControlStruct b = d.Draw("Label", 40, 100, 120, 120);
+			d.SelectAll();
+			int steps = d.undoCount;
+
+			d.Key(Keys.ControlKey, Keys.X);
+			Assert.Empty(d.Controls.controls);
+			Assert.Equal(steps + 1, d.undoCount);
+
+			d.Window.traveler.Undo();
+			Assert.Equal(new ArrayList { a, b }, d.Controls.controls);
+			Assert.Same(d.Window.guiform, b.ctrl.Parent);
+
+			d.Window.traveler.Redo();
+			Assert.Empty(d.Controls.controls);
+			Assert.Null(a.ctrl.Parent);
+		}
+
+		[Fact]
+		public void SettingsAreSavedAndReadBack()
+		{
+			string home = Files.Temp("config");
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
+			try
+			{
+				Settings.PYTHON_PATH = "/usr/bin/python3";
+				Settings.SELECTED_GUI_TYPE = GuiTypeEnum.wxPerl;
+				Settings.GUIFORM_DEFAULT_SIZE = new Size(640, 480);
+				Assert.True(Settings.Instance().Save());
+				Settings.PYTHON_PATH = "";
+				Settings.SELECTED_GUI_TYPE = GuiTypeEnum.wxPython;
+				Settings.GUIFORM_DEFAULT_SIZE = new Size(400, 300);
+
+				typeof(Settings).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+				Settings.Instance();
+
+				Assert.Equal("/usr/bin/python3", Settings.PYTHON_PATH);
+				Assert.Equal(GuiTypeEnum.wxPerl, Settings.SELECTED_GUI_TYPE);
+				Assert.Equal(new Size(640, 480), Settings.GUIFORM_DEFAULT_SIZE);
+
+				// A folder that cannot be made: the settings are not saved.
+				File.WriteAllText(home + "/file", "");
+				Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home + "/file");
+				Assert.False(Settings.Instance().Save());
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
+				Settings.PYTHON_PATH = "";
+				Settings.SELECTED_GUI_TYPE = GuiTypeEnum.wxPython;
+				Settings.GUIFORM_DEFAULT_SIZE = new Size(400, 300);
+			}
+		}
+
+		[Fact]
+		public void RunHandsTheGeneratedScriptToTheInterpreter()
+		{
+			string received = Files.Temp("received.py");
+			string interpreter = Path.Combine(Path.GetDirectoryName(received), "python.sh");
+			File.WriteAllText(interpreter, "#!/bin/sh\ncp \"$1\" " + received + "\n");
+			Process.Start("chmod", "+x " + interpreter).WaitForExit();
+			Design d = Sample();
+			string file = Files.Temp("sample.guiml");
+			d.manager.guimlSave(d.id, file);
+			Settings.PYTHON_PATH = interpreter;
+			try
+			{
+				Assert.True(new GUICreatorFactory(GuiTypeEnum.wxPython).GUIMLManager.Run(file));
+				for (int i = 0; i < 100 && !File.Exists(received); i++)
+					Thread.Sleep(100);
+			}
+			finally
+			{
+				Settings.PYTHON_PATH = "";
+			}
+
+			Assert.Contains("self.button1 = wx.Button(", File.ReadAllText(received));
+		}
+	}
+}
