@@ -905,6 +905,7 @@ namespace guie
 					// The flags set here stay on until MouseUp resets them in SetResizingVarsTo
 					// and do_move.
 					propGrid.SelectedObject = cstruct.prop;
+					if (SelectCtrl != null) SelectCtrl(cstruct);
 				}
 			}
 		}

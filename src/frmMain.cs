@@ -397,6 +397,9 @@ namespace guie
 			windowManager.RemoveWindow(pstruct.id);
 			undoCounts.Remove(pstruct.id);
 			redoCounts.Remove(pstruct.id);
+			// Focus leaves the design first: Mono's TabControl fails when the focus falls to it
+			// as its last page goes.
+			this.ActiveControl = toolBox;
 			tabDesigns.TabPages.Remove((TabPage)pstruct.panel.Parent);
 			if (tabDesigns.TabCount == 0)
 				tabDesigns_SelectedIndexChanged(this, EventArgs.Empty);
