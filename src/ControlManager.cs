@@ -1772,7 +1772,7 @@ namespace guie
 			ControlStruct ds_struct = new ControlStruct();
 			ds_struct.ctrl = ds_ctrl;
 			ds_struct.prop = dstype;
-			ds_struct.type = "open dialog";
+			ds_struct.type = "save dialog";
 			controls.Add(ds_struct);
 			MarkChange();
 			return ds_ctrl;

@@ -38,13 +38,12 @@ namespace guie
 				Drawing.Point rtnp = ctrl.Location;
 				return new Drawing.Point(rtnp.X-Settings.CTRL_OFFSET_X,ctrl.Location.Y-Settings.CTRL_OFFSET_Y);
 			} set {
-				// Each axis below the minimum is raised to it; since each check builds from value,
-				// when both are too small only the Y clamp survives.
+				// Each axis below the minimum is raised to it.
 				Drawing.Point np = value;
 				if (value.X < Settings.CONTROL_MIN_LOCATION.X)
-					np = new Drawing.Point(Settings.CONTROL_MIN_LOCATION.X,value.Y);
+					np = new Drawing.Point(Settings.CONTROL_MIN_LOCATION.X,np.Y);
 				if (value.Y < Settings.CONTROL_MIN_LOCATION.Y)
-					np = new Drawing.Point(value.X,Settings.CONTROL_MIN_LOCATION.Y);
+					np = new Drawing.Point(np.X,Settings.CONTROL_MIN_LOCATION.Y);
 				ctrl.Location = new Drawing.Point(np.X+Settings.CTRL_OFFSET_X,np.Y+Settings.CTRL_OFFSET_Y);
 			}
 		}
@@ -579,13 +578,15 @@ namespace guie
 				}
 				return rtn;
 			} set {
-				// Writes from index 0 without clearing the rest, so slots past the new list keep
-				// their old titles, and more than 128 titles throws.
+				// Writes from index 0 and clears the slots past the new list; more than 128 titles
+				// throws.
 				int i = 0;
 				foreach(string s in value) {
 					ctrl.Columns[i] = s;
 					i++;
 				}
+				for (; i < ctrl.Columns.Length; i++)
+					ctrl.Columns[i] = null;
 			}
 		}
 		public bool Grid {
@@ -895,7 +896,7 @@ namespace guie
 			}
 		}
 		
-		public string Caption
+		public string TitleCaption
 		{
 			get {
 				return ctrl.TitleCaption;
@@ -954,7 +955,7 @@ namespace guie
 			}
 		}
 		
-		public string Caption
+		public string TitleCaption
 		{
 			get {
 				return ctrl.TitleCaption;

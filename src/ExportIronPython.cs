@@ -521,7 +521,7 @@ class MyForm(Form):
 					{
 						string subitem = item + j.ToString();
 						lst +=  Convertor.AddIndentation(2) + subitem + " = ListViewItem.ListViewSubItem()" + Environment.NewLine;
-						lst +=  Convertor.AddIndentation(2) + subitem + ".Text = \"" + li.Text + "\"" + Environment.NewLine;
+						lst +=  Convertor.AddIndentation(2) + subitem + ".Text = \"" + si.Text + "\"" + Environment.NewLine;
 						lst +=  Convertor.AddIndentation(2) + item + ".SubItems.Add(" + subitem + ")" + Environment.NewLine;
 						j++;
 					}

@@ -659,7 +659,8 @@ namespace guie
 		protected override string MakeCtrl(ControlXML ctrl)
 		{
 			// Only these control types are exported; any other type, including calendars, list
-			// views, group boxes and dialogs, yields no code.
+			// views, group boxes and dialogs, whose makers above are not in wxPerl's syntax,
+			// yields no code.
 			switch (ctrl.type)
 			{ 
 				case "button":
@@ -682,6 +683,8 @@ namespace guie
 					return MakePictureBox(ctrl.prop);
 				case "trackbar":
 					return MakeTrackBar(ctrl.prop);
+				case "treeview":
+					return MakeTreeView(ctrl.prop);
 				default:
 					return "";
 			}

@@ -605,6 +605,9 @@ namespace guie
 				case "listview"		: 
 					return MakeListView(ctrl.prop);
 
+				case "groupbox"		: 
+					return MakeGroupBox(ctrl.prop);
+
 				case "open dialog"	: 
 					return MakeOpenDialog(ctrl.prop);
 

@@ -113,17 +113,15 @@ namespace guie {
 					// The name is built from a freshly created Control, so form images share the
 					// "img." file stem rather than a control name.
 					string bmpfile = c.Name + "img." + ConvBase.GetImageFormat(bmp.RawFormat, null);
-					// Images are written next to the markup file, so the file name must contain a
-					// backslash; with none, Substring throws.
-					int index = filename.LastIndexOf("\\");
-					string folder = filename.Substring(0, index);
+					// Images are written next to the markup file.
+					string folder = Path.GetDirectoryName(filename);
 
 					try{
-						bmp.Save(folder + @"\" + bmpfile);
+						bmp.Save(Path.Combine(folder, bmpfile));
 					}catch(System.IO.IOException){
 						// On a save failure, one retry is made with a leading underscore, but the
 						// attribute below still records the name without it.
-						try{ bmp.Save(folder + @"\" + "_" + bmpfile); }
+						try{ bmp.Save(Path.Combine(folder, "_" + bmpfile)); }
 						catch(Exception ex){
 
 							writer.Close();
@@ -132,7 +130,7 @@ namespace guie {
 							return false;
 						}
                     }catch(System.Runtime.InteropServices.ExternalException){
-						try{ bmp.Save(folder + @"\" + "_" + bmpfile); }
+						try{ bmp.Save(Path.Combine(folder, "_" + bmpfile)); }
 						catch(Exception ex){
 							writer.Close();
 							sw.Close();
@@ -236,11 +234,10 @@ namespace guie {
 								}else{
 									bmpfile = c.Name + "img." + ConvBase.GetImageFormat(bmp.RawFormat, null);
 								}
-								int index = filename.LastIndexOf("\\");
-								string folder = filename.Substring(0, index);
+								string folder = Path.GetDirectoryName(filename);
 
 								try{
-									bmp.Save(folder + @"\" + bmpfile);
+									bmp.Save(Path.Combine(folder, bmpfile));
 								}catch(System.IO.IOException){
 									// An image that cannot be written aborts the save without
 									// reporting and leaves the writer and stream open.
@@ -249,7 +246,7 @@ namespace guie {
 									return false;
 								}
 
-								writer.WriteString(folder + @"\" + bmpfile);
+								writer.WriteString(Path.Combine(folder, bmpfile));
 							}else if (o is System.Windows.Forms.TreeNodeCollection){
 								ConvBase.TreeNode2String((System.Windows.Forms.TreeNodeCollection)o, writer);
 							}else if (o is System.Windows.Forms.ListView.ListViewItemCollection){
@@ -324,7 +321,7 @@ namespace guie {
 									
 									// properties 
 									caption = reader.GetAttribute("Caption");
-									showintaskbar = reader.GetAttribute("ShowInTaskBar");
+									showintaskbar = reader.GetAttribute("ShowInTaskbar");
 									border = reader.GetAttribute("Border");
 									stayontop = reader.GetAttribute("StayOnTop");
 									icon = reader.GetAttribute("Icon");
@@ -336,7 +333,7 @@ namespace guie {
 
 								// if file was not found, try to look in GUI's folder
 								if(! System.IO.File.Exists(icon)){
-									string[] explode = filename.Split('\\');
+									string[] explode = filename.Split(Path.DirectorySeparatorChar);
 									explode[explode.Length-1] = icon;
 
 									string final = "";
@@ -345,7 +342,7 @@ namespace guie {
 									foreach(string exploded in explode){
 										final += exploded;
 										if (i < explode.Length-1){
-											final += "\\";
+											final += Path.DirectorySeparatorChar;
 										}
 										i += 1;
 									}

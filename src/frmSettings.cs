@@ -183,6 +183,7 @@ namespace guie
 			// button3
 			// 
 			this.button3.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			this.button3.CausesValidation = false;
 			this.button3.Location = new System.Drawing.Point(158, 240);
 			this.button3.Name = "button3";
 			this.button3.Size = new System.Drawing.Size(75, 23);
@@ -243,6 +244,7 @@ namespace guie
 			this.mtxtHeight.PromptChar = ' ';
 			this.mtxtHeight.Size = new System.Drawing.Size(34, 20);
 			this.mtxtHeight.TabIndex = 20;
+			this.mtxtHeight.Validating += delegate(object sender, CancelEventArgs e) { CheckValidSize(mtxtHeight, e); };
 			// 
 			// mtxtWidth
 			// 
@@ -252,6 +254,7 @@ namespace guie
 			this.mtxtWidth.PromptChar = ' ';
 			this.mtxtWidth.Size = new System.Drawing.Size(34, 20);
 			this.mtxtWidth.TabIndex = 19;
+			this.mtxtWidth.Validating += delegate(object sender, CancelEventArgs e) { CheckValidSize(mtxtWidth, e); };
 			// 
 			// label3
 			// 
@@ -462,6 +465,7 @@ namespace guie
 			this.txtPythonPath.Name = "txtPythonPath";
 			this.txtPythonPath.Size = new System.Drawing.Size(152, 20);
 			this.txtPythonPath.TabIndex = 6;
+			this.txtPythonPath.Validating += new System.ComponentModel.CancelEventHandler(this.txtPythonPath_Validating);
 			// 
 			// label4
 			// 
@@ -616,9 +620,9 @@ namespace guie
 
 		private void frmSettings_Load(object sender, System.EventArgs e)
 		{
-			// Shrinks the designer's 843x470 layout so that only the page moved to (160,17) falls
-			// inside the form.
-			this.Size = new Size(415, 300);
+			// Shrinks the designer's 843x470 layout to the Save button's corner, as the layout was
+			// scaled to the font, so that only the page moved to (160,17) falls inside the form.
+			this.ClientSize = new Size(button2.Right + 12, button2.Bottom + 12);
 			PlacePanel("general");
 
 			cbShowCode.Checked = Settings.SHOW_CODE;
@@ -705,8 +709,8 @@ namespace guie
 
 			Settings.SELECTED_GUI_TYPE = guiTypeSelection1.GetSelection();
 
-			// The masks allow at most four digits for the size and two for the spaces. A box left
-			// blank gives empty text, and Convert.ToInt32 throws FormatException for that.
+			// The masks allow at most four digits for the size and two for the spaces; the size
+			// boxes' Validating checks refuse a blank or out-of-range size before this runs.
 			Size size = new Size(Convert.ToInt32(mtxtWidth.Text), Convert.ToInt32(mtxtHeight.Text));
 			Settings.GUIFORM_DEFAULT_SIZE = size;
 

@@ -1,0 +1,151 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace guie.Tests
+{
+	public class MendTests
+	{
+		static string SaveAndExport(Design d, GuiTypeEnum type)
+		{
+			string file = Files.Temp("design.guiml");
+			Assert.True(d.manager.guimlSave(d.id, file));
+			Assert.True(new GUICreatorFactory(type).GUIMLManager.Export(file, file + ".out"));
+			return File.ReadAllText(file + ".out");
+		}
+
+		static Design Reopen(Design d)
+		{
+			string file = Files.Temp("design.guiml");
+			Assert.True(d.manager.guimlSave(d.id, file));
+			Design e = new Design();
+			Assert.True(e.manager.guimlOpen(e.id, file));
+			return e;
+		}
+
+		[Fact]
+		public void ASaveDialogStaysASaveDialogWithItsCaption()
+		{
+			Design d = new Design();
+			ControlStruct dialog = d.Draw("Save Dialog", 40, 40, 72, 72);
+			((GUIE_DialogSave)dialog.ctrl).TitleCaption = "Save the report";
+
+			Assert.Equal("save dialog", dialog.type);
+			Assert.Contains("self.dialogsave1 = wx.FileDialog(self.panel, message='Save the report', defaultDir='', defaultFile='', wildcard='', style=wx.SAVE | wx.CHANGE_DIR)", SaveAndExport(d, GuiTypeEnum.wxPython));
+			ControlStruct reopened = Reopen(d).Controls.GetStruct("dialogsave1");
+			Assert.IsType<GUIE_DialogSave>(reopened.ctrl);
+			Assert.Equal("Save the report", ((GUIE_DialogSave)reopened.ctrl).TitleCaption);
+		}
+
+		[Fact]
+		public void AnOpenDialogsCaptionIsExported()
+		{
+			Design d = new Design();
+			((GUIE_DialogOpen)d.Draw("Open Dialog", 40, 40, 72, 72).ctrl).TitleCaption = "Pick a file";
+
+			Assert.Contains("self.dialogopen1 = OpenFileDialog(Multiselect=False, Title='Pick a file'", SaveAndExport(d, GuiTypeEnum.IronPython));
+		}
+
+		[Fact]
+		public void ShowInTaskbarSurvivesSaveAndOpen()
+		{
+			Design d = new Design();
+			d.Window.props.ShowInTaskbar = true;
+
+			Assert.True(Reopen(d).Window.props.ShowInTaskbar);
+		}
+
+		[Fact]
+		public void ALocationTooSmallOnBothAxesIsClampedOnBoth()
+		{
+			Design d = new Design();
+			ControlType button = d.Draw("Button", 40, 40, 120, 70).prop;
+
+			button.Location = new Point(-30, -40);
+
+			Assert.Equal(Settings.CONTROL_MIN_LOCATION, button.Location);
+		}
+
+		[Fact]
+		public void AListViewColumnTakenOutStaysOut()
+		{
+			Design d = new Design();
+			ListViewType listview = (ListViewType)d.Draw("ListView", 40, 40, 200, 140).prop;
+			listview.Columns = new string[] { "Name", "Size", "Date" };
+
+			listview.Columns = new string[] { "Name", "Date" };
+
+			Assert.Equal(new string[] { "Name", "Date" }, Array.FindAll(listview.Columns, delegate(string c) { return c != null; }));
+		}
+
+		[Fact]
+		public void APictureAndAFormIconAreSavedBesideTheDesign()
+		{
+			string png = Files.Temp("picture.png");
+			using (Bitmap bmp = new Bitmap(6, 4))
+				bmp.Save(png, ImageFormat.Png);
+			Design d = new Design();
+			((PictureBoxType)d.Draw("PictureBox", 40, 40, 120, 100).prop).Image = Image.FromFile(png);
+			d.Window.props.Icon = Image.FromFile(png);
+			string file = Files.Temp("design.guiml");
+
+			Assert.True(d.manager.guimlSave(d.id, file));
+
+			string folder = Path.GetDirectoryName(file);
+			Assert.True(File.Exists(Path.Combine(folder, "picturebox1img.png")));
+			Assert.True(File.Exists(Path.Combine(folder, "img.png")));
+			Design e = new Design();
+			Assert.True(e.manager.guimlOpen(e.id, file));
+			Assert.Equal(new Size(6, 4), ((PictureBoxType)e.Controls.GetStruct("picturebox1").prop).Image.Size);
+			Assert.Equal(new Size(6, 4), e.Window.props.Icon.Size);
+		}
+
+		[Fact]
+		public void TheSettingsDialogRefusesABlankSize()
+		{
+			using (frmSettings settings = new frmSettings(null, Settings.Instance()))
+			{
+				settings.Show();
+				MaskedTextBox width = null;
+				foreach (Control page in settings.Controls)
+					foreach (Control box in page.Controls)
+						if (box.Name == "mtxtWidth")
+							width = (MaskedTextBox)box;
+
+				width.Text = "";
+
+				Assert.False(settings.ValidateChildren());
+				width.Text = "640";
+				Assert.True(settings.ValidateChildren());
+			}
+		}
+
+		[Fact]
+		public void WxRubyWritesGroupBoxesAndWxPerlTreeViews()
+		{
+			Design d = new Design();
+			d.Draw("GroupBox", 40, 40, 200, 140);
+			((TreeViewType)d.Draw("TreeView", 220, 40, 320, 140).prop).Nodes.Add("first");
+
+			Assert.Contains("\t\t@groupbox1 = StaticBox.new(@panel, -1, \"groupbox\", Point.new(35,17), Size.new(160, 100))", SaveAndExport(d, GuiTypeEnum.wxRuby));
+			string perl = SaveAndExport(d, GuiTypeEnum.wxPerl);
+			Assert.Contains("$this->{treeview1} = Wx::TreeCtrl->new($panel, -1, [215,17], [100, 100]);", perl);
+			Assert.Contains("$this->{treeview1_0} = $this->{treeview1}->AppendItem($this->{treeview1_root}, \"first\");", perl);
+		}
+
+		[Fact]
+		public void IronPythonListViewSubItemsCarryTheirOwnText()
+		{
+			Design d = new Design();
+			ListViewType listview = (ListViewType)d.Draw("ListView", 40, 40, 200, 140).prop;
+			listview.Items.Add(new ListViewItem(new string[] { "row", "cell" }));
+
+			string ipy = SaveAndExport(d, GuiTypeEnum.IronPython);
+
+			Assert.Contains("listview1_item01.Text = \"cell\"", ipy);
+		}
+	}
+}
