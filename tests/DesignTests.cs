@@ -246,6 +246,25 @@ namespace guie.Tests
 		}
 
 		[Fact]
+		public void UndoTakesAControlBackOutOfTheGroupBoxItWasDraggedInto()
+		{
+			Design d = new Design();
+			ControlStruct group = d.Draw("GroupBox", 20, 40, 220, 200);
+			ControlStruct button = d.Draw("Button", 250, 60, 310, 85);
+
+			Input.Raise(button.ctrl, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+			Input.Raise(button.ctrl, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 5 - 190, 5 + 20, 0));
+			Input.Raise(button.ctrl, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5 - 190, 5 + 20, 0));
+			Assert.Same(group.ctrl, button.ctrl.Parent);
+
+			d.Window.traveler.Undo();
+
+			Assert.Same(d.Window.guiform, button.ctrl.Parent);
+			Assert.Equal(new Point(250, 60), button.ctrl.Location);
+			Assert.False(button.prop.isGrouped());
+		}
+
+		[Fact]
 		public void ACutOfTwoControlsIsOneStep()
 		{
 			Design d = new Design();

@@ -64,6 +64,18 @@ namespace guie.Tests
 		}
 	}
 
+	public static class Input
+	{
+		/// <summary>
+		/// Raises the input a user gives a control, through the control's own On... method.
+		/// </summary>
+		public static void Raise(Control target, string handler, EventArgs e)
+		{
+			target.GetType().GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic,
+				null, new Type[] { e.GetType() }, null).Invoke(target, new object[] { e });
+		}
+	}
+
 	public static class Files
 	{
 		public static string Temp(string name)

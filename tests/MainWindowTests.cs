@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using ToolboxControl;
 using Xunit;
@@ -49,11 +48,6 @@ namespace guie.Tests
 			return Find<T>(parent, delegate(T c) { return true; });
 		}
 
-		static void Raise(Control target, string handler, EventArgs e)
-		{
-			target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic, null, new Type[] { e.GetType() }, null).Invoke(target, new object[] { e });
-		}
-
 		static object[] Items(System.Collections.IList list)
 		{
 			object[] items = new object[list.Count];
@@ -89,7 +83,7 @@ namespace guie.Tests
 
 			Control button = Draw("Button", 40, 60, 140, 90);
 			Point screen = Design.PointToScreen(new Point(200, 120));
-			Raise(Design, "OnDragDrop", new DragEventArgs(new DataObject(new ToolBoxEventArgs("Label")), 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+			Input.Raise(Design, "OnDragDrop", new DragEventArgs(new DataObject(new ToolBoxEventArgs("Label")), 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
 
 			Assert.IsType<GUIE_Button>(button);
 			Assert.Equal(new Rectangle(40, 60, 100, 30), button.Bounds);
@@ -97,23 +91,23 @@ namespace guie.Tests
 			Assert.Equal(new object[] { "button1", "label1" }, Items(ControlList.Items));
 			Assert.Equal("Untitled1*", Tabs.SelectedTab.Text);
 
-			Raise(button, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 50, 15, 0));
-			Raise(button, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 50, 15, 0));
+			Input.Raise(button, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 50, 15, 0));
+			Input.Raise(button, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 50, 15, 0));
 			Assert.Equal("button1", ControlList.SelectedItem);
 
 			ControlList.SelectedItem = "label1";
-			Raise(ControlList, "OnSelectionChangeCommitted", EventArgs.Empty);
+			Input.Raise(ControlList, "OnSelectionChangeCommitted", EventArgs.Empty);
 			Assert.Equal("label1", ((ControlType)Grid.SelectedObject).Name);
 
 			((ControlType)Grid.SelectedObject).Name = "title";
-			Raise(Grid, "OnPropertyValueChanged", new PropertyValueChangedEventArgs(null, "label1"));
+			Input.Raise(Grid, "OnPropertyValueChanged", new PropertyValueChangedEventArgs(null, "label1"));
 			Assert.Equal(new object[] { "button1", "title" }, Items(ControlList.Items));
 		}
 
 		[Fact]
 		public void StatusBarShowsThePointerOnTheDesign()
 		{
-			Raise(Design, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 105, 73, 0));
+			Input.Raise(Design, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 105, 73, 0));
 
 			Assert.Equal("X: 100  Y: 50", Find<StatusStrip>(form).Items[0].Text);
 		}
@@ -161,10 +155,10 @@ namespace guie.Tests
 		{
 			Control button = Draw("Button", 40, 60, 140, 90);
 			ControlList.SelectedItem = "button1";
-			Raise(ControlList, "OnSelectionChangeCommitted", EventArgs.Empty);
+			Input.Raise(ControlList, "OnSelectionChangeCommitted", EventArgs.Empty);
 
 			Menu("Snap to &Grid").PerformClick();
-			Raise(button, "OnKeyDown", new KeyEventArgs(Keys.Right));
+			Input.Raise(button, "OnKeyDown", new KeyEventArgs(Keys.Right));
 
 			Assert.Equal(40 + Settings.SNAP_TO_GRID, button.Left);
 		}
