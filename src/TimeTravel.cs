@@ -94,23 +94,29 @@ namespace guie
 
 		public void Undo()
 		{
-			if (undo.Count == 0)
-				return;
-			Step step = (Step)undo[undo.Count - 1];
-			undo.RemoveAt(undo.Count - 1);
-			Apply(step.after, step.before);
-			redo.Add(step);
-			Notify();
+			Travel(undo, redo, true);
 		}
 
 		public void Redo()
 		{
-			if (redo.Count == 0)
+			Travel(redo, undo, false);
+		}
+
+		/// <summary>
+		/// Moves the newest step of one history to the other, putting the design into that
+		/// step's before-state when going back, else into its after-state.
+		/// </summary>
+		private void Travel(ArrayList from, ArrayList to, bool back)
+		{
+			if (from.Count == 0)
 				return;
-			Step step = (Step)redo[redo.Count - 1];
-			redo.RemoveAt(redo.Count - 1);
-			Apply(step.before, step.after);
-			undo.Add(step);
+			Step step = (Step)from[from.Count - 1];
+			from.RemoveAt(from.Count - 1);
+			if (back)
+				Apply(step.after, step.before);
+			else
+				Apply(step.before, step.after);
+			to.Add(step);
 			Notify();
 		}
 
