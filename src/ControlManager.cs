@@ -302,8 +302,8 @@ namespace guie
 				ControlType ctype = cstruct.prop;
 				// A control is picked only when it lies fully inside the rubber band, not when it
 				// only touches it.
-				bool good_x = ((ctype.Location.X + ctype.CTRL_OFFSET_X) >= start.X && (ctype.Location.X + ctype.Width) <= end.X);
-				bool good_y = ((ctype.Location.Y + ctype.CTRL_OFFSET_Y) >= start.Y && (ctype.Location.Y + ctype.Height) <= end.Y);
+				bool good_x = ((ctype.Location.X + ctype.CTRL_OFFSET_X) >= start.X && (ctype.Location.X + ctype.CTRL_OFFSET_X + ctype.Width) <= end.X);
+				bool good_y = ((ctype.Location.Y + ctype.CTRL_OFFSET_Y) >= start.Y && (ctype.Location.Y + ctype.CTRL_OFFSET_Y + ctype.Height) <= end.Y);
 
 				if (good_x && good_y)
 				{
@@ -548,7 +548,9 @@ namespace guie
 		{
 			if (e.KeyCode == Keys.V && ctrl_key_pressed)
 			{
+				traveler.SetBefore();
 				clipboard_manager.PasteFromClipboard();
+				traveler.SetAfter();
 			}
 
 			if (selectedControls.Count > 0)
@@ -962,10 +964,10 @@ namespace guie
 		{
 			guiform.Controls.Add(sel_cstruct.ctrl);
 			guiform.Controls.Add(sel_cstruct.selection);
-			// Reverses AddToGroup, turning the location back into form coordinates and adding the
-			// control's offsets.
-			sel_cstruct.ctrl.Location = new Point(sel_cstruct.prop.Location.X + groupstruct.prop.Location.X + sel_cstruct.prop.CTRL_OFFSET_X,
-															sel_cstruct.prop.Location.Y + groupstruct.prop.Location.Y + sel_cstruct.prop.CTRL_OFFSET_Y);
+			// Reverses AddToGroup, turning the location back into form coordinates: the group's own
+			// position plus the control's, which has the offset taken off once.
+			sel_cstruct.ctrl.Location = new Point(sel_cstruct.prop.Location.X + groupstruct.ctrl.Location.X + sel_cstruct.prop.CTRL_OFFSET_X,
+															sel_cstruct.prop.Location.Y + groupstruct.ctrl.Location.Y + sel_cstruct.prop.CTRL_OFFSET_Y);
 			groupstruct.ctrl.Controls.Remove(sel_cstruct.ctrl);
 			groupstruct.ctrl.Controls.Remove(sel_cstruct.selection);
 			sel_cstruct.prop.SetGrouped(false);
@@ -993,9 +995,6 @@ namespace guie
 
 		private void MouseUp(object sender, MouseEventArgs e)
 		{   
-			if(traveler.WaitForAfter())
-				traveler.SetAfter();
-			
 			ControlStruct cstruct = GetStruct((Control)sender);
 
 			// A released control becomes the only selection unless it is already selected, Ctrl is
@@ -1032,6 +1031,8 @@ namespace guie
 					}
 				}
 			}
+			if(traveler.WaitForAfter())
+				traveler.SetAfter();
 			SetResizingVarsTo(false);
 			do_move = false;
 			propGrid.SelectedObject = cstruct.prop;

@@ -159,6 +159,20 @@ namespace guie
 			return (Cursor)pi.GetValue(null, null);
 		}
 
+		/// <summary>
+		/// Where the day ('d'), month ('M') or year ('y') stands in a date the current culture
+		/// writes: 0 for the first part, 1 for the second, 2 for the third.
+		/// </summary>
+		public static int DatePart(char part)
+		{
+			string pattern = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
+			int pos = 0;
+			foreach (char other in "dMy")
+				if (pattern.IndexOf(other) < pattern.IndexOf(part))
+					pos++;
+			return pos;
+		}
+
 		public static DateTime ConvDateTime(string s)
 		{
 			DateTime dt;

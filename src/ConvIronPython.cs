@@ -153,9 +153,9 @@ namespace guie
                 if (date.Length == 1)
                     return "";
             }
-            // The parts are taken as day, month, year, so "24.12.2023" gives "DateTime(2023, 12,
-            // 24)". A date in month-first order would come out with day and month swapped.
-            return AddIndentation(2) + "dt_" + name + " = DateTime(" + rmvLeadZero(date[2]) + ", " + rmvLeadZero(date[1]) + ", " + rmvLeadZero(date[0]) + ")" + Environment.NewLine;
+            // The parts are taken in the order the current culture writes them, so under a
+            // day-first culture "24.12.2023" gives "DateTime(2023, 12, 24)".
+            return AddIndentation(2) + "dt_" + name + " = DateTime(" + rmvLeadZero(date[DatePart('y')]) + ", " + rmvLeadZero(date[DatePart('M')]) + ", " + rmvLeadZero(date[DatePart('d')]) + ")" + Environment.NewLine;
         }
 
         /// <summary>

@@ -159,11 +159,11 @@ namespace guie
 				if (d.Length == 1) return "";
 			}
             string code = AddIndentation(2)+"dt_"+name+" = DateTime_Now()"+Environment.NewLine;
-            // Fields are read as day, month, year, so input must be in that order.
-            code += AddIndentation(2)+"dt_"+name+".set_year("+rmvLeadZero(d[2])+")"+Environment.NewLine;
+            // Fields are read in the order the current culture writes them.
+            code += AddIndentation(2)+"dt_"+name+".set_year("+rmvLeadZero(d[DatePart('y')])+")"+Environment.NewLine;
             // The month is written zero-based, so "03" becomes set_month(2).
-            code += AddIndentation(2)+"dt_"+name+".set_month("+(Convert.ToInt32(rmvLeadZero(d[1])) - 1).ToString()+")"+Environment.NewLine;
-            code += AddIndentation(2)+"dt_"+name+".set_day("+rmvLeadZero(d[0])+")"+Environment.NewLine;
+            code += AddIndentation(2)+"dt_"+name+".set_month("+(Convert.ToInt32(rmvLeadZero(d[DatePart('M')])) - 1).ToString()+")"+Environment.NewLine;
+            code += AddIndentation(2)+"dt_"+name+".set_day("+rmvLeadZero(d[DatePart('d')])+")"+Environment.NewLine;
 			
 			return code;
 		}

@@ -125,7 +125,7 @@ namespace guie
 		public override string DateTime2String(string dt, string name)
 		{
 			// Read as its siblings do: the date before the first space, split on the culture's
-			// date separator or else on '.', in day, month, year order.
+			// date separator or else on '.', in the order the current culture writes the parts.
 			string[] ss = dt.Split(' ');
 			char[] separators = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator.ToCharArray();
 			string[] date = ss[0].Split(separators[0]);
@@ -136,8 +136,8 @@ namespace guie
 					return "";
 			}
 			// wx months are zero-based.
-			return AddIndentation(2) + "dt_" + name + " = wx.DateTimeFromDMY(" + rmvLeadZero(date[0]) + ", "
-				+ (Convert.ToInt32(rmvLeadZero(date[1])) - 1).ToString() + ", " + rmvLeadZero(date[2]) + ")" + Environment.NewLine;
+			return AddIndentation(2) + "dt_" + name + " = wx.DateTimeFromDMY(" + rmvLeadZero(date[DatePart('d')]) + ", "
+				+ (Convert.ToInt32(rmvLeadZero(date[DatePart('M')])) - 1).ToString() + ", " + rmvLeadZero(date[DatePart('y')]) + ")" + Environment.NewLine;
 		}
 
 		public override string Day2String(string day)

@@ -104,7 +104,7 @@ namespace guie
                 // tree control reference and as the variable prefix. Children recurse only after
                 // the parent's line exists, so the parent variable is always defined before it is
                 // used.
-                res += AddIndentation(2) + variable_name + " = " + name + ".append_item(@" + father + ", \"" + childNode.Text + "\")" + Environment.NewLine;
+                res += AddIndentation(2) + "@" + variable_name + " = @" + name + ".append_item(@" + father + ", \"" + childNode.Text + "\")" + Environment.NewLine;
                 res += ConvTreeNodes(childNode.Nodes, variable_name, name, count + i.ToString());
                 i++;
             }
@@ -173,13 +173,13 @@ namespace guie
             // The date starts from the current time and then has its fields overwritten. Only the
             // year, month and day are set, so the time of day stays whatever the current time is.
             string res = AddIndentation(2) + "dt_" + name + " = DateTime_Now()" + Environment.NewLine;
-            // The parts are read as day, month, year, in the same order as for dot- or
-            // slash-separated dates like "24.12.2023".
-            res += AddIndentation(2) + "dt_" + name + ".set_year(" + rmvLeadZero(date[2]) + ")" + Environment.NewLine;
+            // The parts are read in the order the current culture writes them, for dot- or
+            // slash-separated dates alike.
+            res += AddIndentation(2) + "dt_" + name + ".set_year(" + rmvLeadZero(date[DatePart('y')]) + ")" + Environment.NewLine;
             // The month is written zero-based for the target, so a month of "12" is emitted as
             // set_month(11). A non-numeric month throws a FormatException.
-            res += AddIndentation(2) + "dt_" + name + ".set_month(" + (Convert.ToInt32(rmvLeadZero(date[1])) - 1).ToString() + ")" + Environment.NewLine;//0-based
-            res += AddIndentation(2) + "dt_" + name + ".set_day(" + rmvLeadZero(date[0]) + ")" + Environment.NewLine;
+            res += AddIndentation(2) + "dt_" + name + ".set_month(" + (Convert.ToInt32(rmvLeadZero(date[DatePart('M')])) - 1).ToString() + ")" + Environment.NewLine;//0-based
+            res += AddIndentation(2) + "dt_" + name + ".set_day(" + rmvLeadZero(date[DatePart('d')]) + ")" + Environment.NewLine;
             return res;
         }
 

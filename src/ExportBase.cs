@@ -190,7 +190,7 @@ namespace guie
 
             // Builds a name such as tmp plus ten lower case letters and the extension, in the
             // current directory.
-            string outfilename = System.Environment.CurrentDirectory + "\\tmp" + RandomString(10, true) + "."+this.extension;
+            string outfilename = Path.Combine(System.Environment.CurrentDirectory, "tmp" + RandomString(10, true) + "."+this.extension);
             if (Export(infilename, outfilename))
             {
                 // Set before the thread starts, so it is in place whenever RunProgram runs.

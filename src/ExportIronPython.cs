@@ -519,6 +519,12 @@ class MyForm(Form):
 					
 					foreach (ListViewItem.ListViewSubItem si in li.SubItems)
 					{
+						// Entry 0 is the row's own text, already set as .Text; it keeps its number.
+						if (si == li.SubItems[0])
+						{
+							j++;
+							continue;
+						}
 						string subitem = item + j.ToString();
 						lst +=  Convertor.AddIndentation(2) + subitem + " = ListViewItem.ListViewSubItem()" + Environment.NewLine;
 						lst +=  Convertor.AddIndentation(2) + subitem + ".Text = \"" + si.Text + "\"" + Environment.NewLine;
@@ -573,8 +579,7 @@ class MyForm(Form):
 		string MakeSaveDialog(Hashtable prop)
 		{
 			string dlg = Convertor.AddIndentation(2) + "self." + prop["Name"] + " = SaveFileDialog" +
-										"(Multiselect=" + ((string)prop["AllowMultiple"]) +
-										", Title='" + prop["TitleCaption"] +
+										"(Title='" + prop["TitleCaption"] +
 										"', InitialDirectory='" + prop["InitialDir"] +
 										"', FileName='" + prop["FileName"] +
 										"', Filter='" + prop["Filter"] +

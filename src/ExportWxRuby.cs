@@ -388,7 +388,7 @@ namespace guie
 			
 			buff += AddCommon(prop);
 			
-			buff += "\t\t" + prop[ "Name"] + "_root = @" + prop[ "Name"] + ".add_root(\"Root\")" + System.Environment.NewLine;
+			buff += "\t\t@" + prop[ "Name"] + "_root = @" + prop[ "Name"] + ".add_root(\"Root\")" + System.Environment.NewLine;
 
 			TreeNode[]	 treenodes  = ConvBase.ConvTree((string)prop[ "Nodes"]);
 			// The parsed nodes are put in a temporary TreeView so they can be passed on as one

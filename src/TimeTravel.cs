@@ -341,9 +341,7 @@ namespace guie
 			{
 				ControlStruct cstruct = cs.cstruct;
 				ControlState old = Find(from, cstruct);
-				// The parent is compared with the live one: a drop into a group box reparents a
-				// control after its move step is recorded.
-				if (cstruct.ctrl.Parent != cs.parent)
+				if (old == null || old.parent != cs.parent)
 				{
 					if (cstruct.ctrl.Parent != null)
 					{

@@ -364,6 +364,7 @@ namespace guie
             wstruct.control_manager.SelectCtrl = SelectCtrl;
             wstruct.control_manager.MarkMousePosition = MarkMousePosition;
             wstruct.control_manager.MarkChange = new ControlManager.DMarkChange(MyMarkChange);
+            guiform.KeyDown += new KeyEventHandler(wstruct.control_manager.KeyDown);
 
             // The traveler shares the control manager's control list, so undo and redo act on the
             // live controls. It is also handed back to the manager, so both see the same history.

@@ -249,6 +249,7 @@ namespace guie
 		{
 			undoCounts[ActiveId()] = count;
 			menuUndo.Enabled = count > 0;
+			MarkChange();
 		}
 
 		private void AddRedo(int count)
@@ -423,26 +424,39 @@ namespace guie
 		}
 
 		/// <summary>
-		/// The active design saved to a temporary .guiml file, for Export and Run.
+		/// The active design saved to a temporary .guiml file, for Export and Run, in the folder
+		/// the script goes to, so the picture-box images the save writes lie beside the script.
 		/// </summary>
-		private string TempDesignFile()
+		private string TempDesignFile(string folder)
 		{
-			string tmp = Path.Combine(Path.GetTempPath(), "guie-" + Guid.NewGuid().ToString("N") + ".guiml");
+			string tmp = Path.Combine(folder, "guie-" + Guid.NewGuid().ToString("N") + ".guiml");
 			if (!windowManager.guimlSave(ActiveId(), tmp))
+			{
+				File.Delete(tmp);
 				return null;
+			}
 			return tmp;
 		}
 
 		public bool ExportFile(GuiTypeEnum type, string filename)
 		{
-			string tmp = TempDesignFile();
-			return tmp != null && new GUICreatorFactory(type).GUIMLManager.Export(tmp, filename);
+			string tmp = TempDesignFile(Path.GetDirectoryName(Path.GetFullPath(filename)));
+			if (tmp == null)
+				return false;
+			bool done = new GUICreatorFactory(type).GUIMLManager.Export(tmp, filename);
+			File.Delete(tmp);
+			return done;
 		}
 
 		public bool RunDesign(GuiTypeEnum type)
 		{
-			string tmp = TempDesignFile();
-			return tmp != null && new GUICreatorFactory(type).GUIMLManager.Run(tmp);
+			// Run writes its script in the current folder.
+			string tmp = TempDesignFile(Environment.CurrentDirectory);
+			if (tmp == null)
+				return false;
+			bool done = new GUICreatorFactory(type).GUIMLManager.Run(tmp);
+			File.Delete(tmp);
+			return done;
 		}
 
 		/// <summary>

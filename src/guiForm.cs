@@ -47,6 +47,18 @@ namespace guie {
 			return Math.Abs(x - cur_x) < 20 && Math.Abs(y - cur_y) < 20;
 		}
 		
+		protected override bool IsInputKey(Keys key) {
+			switch (key) {
+				case Keys.Left:
+				case Keys.Up:
+				case Keys.Right:
+				case Keys.Down:
+					return true;
+				default:
+					return base.IsInputKey(key);
+			}
+		}
+		
 		protected override void OnMouseDown(MouseEventArgs e) {
 			// A press in the resize zone that WindowManager handles starts no rectangle.
 			if (e.Button == MouseButtons.Left && !guiform_checkzone(e.X, e.Y, Width + 8, Height + 15)) {

@@ -183,6 +183,45 @@ namespace guie.Tests
 		}
 
 		[Fact]
+		public void KeysOnTheFormActOnTheRubberBandSelection()
+		{
+			Design d = new Design();
+			ControlStruct a = d.Draw("Button", 40, 40, 120, 70);
+			ControlStruct b = d.Draw("Button", 40, 100, 120, 130);
+			ControlStruct outside = d.Draw("Button", 200, 40, 280, 70);
+			d.Draw("Selection", 30, 30, 277, 140);
+
+			Assert.True((bool)typeof(guiForm).GetMethod("IsInputKey", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+				.Invoke(d.Window.guiform, new object[] { Keys.Right }));
+			Input.Raise(d.Window.guiform, "OnKeyDown", new KeyEventArgs(Keys.Right));
+
+			Assert.Equal(new Point(41, 40), a.ctrl.Location);
+			Assert.Equal(new Point(41, 100), b.ctrl.Location);
+			Assert.Equal(new Point(200, 40), outside.ctrl.Location);
+		}
+
+		static void Drag(Control ctrl, int dx, int dy)
+		{
+			Input.Raise(ctrl, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+			Input.Raise(ctrl, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 5 + dx, 5 + dy, 0));
+			Input.Raise(ctrl, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5 + dx, 5 + dy, 0));
+		}
+
+		[Fact]
+		public void ADragOutOfAGroupBoxLandsWhereItIsReleased()
+		{
+			Design d = new Design();
+			d.Draw("GroupBox", 20, 40, 220, 200);
+			ControlStruct button = d.Draw("Button", 250, 60, 310, 85);
+			Drag(button.ctrl, -190, 20);
+
+			Drag(button.ctrl, 0, 150);
+
+			Assert.Same(d.Window.guiform, button.ctrl.Parent);
+			Assert.Equal(new Point(60, 230), button.ctrl.Location);
+		}
+
+		[Fact]
 		public void AlignLeftsLinesUpTheSelection()
 		{
 			Design d = new Design();
@@ -246,22 +285,42 @@ namespace guie.Tests
 		}
 
 		[Fact]
-		public void UndoTakesAControlBackOutOfTheGroupBoxItWasDraggedInto()
+		public void UndoAndRedoADragIntoAGroupBox()
 		{
 			Design d = new Design();
 			ControlStruct group = d.Draw("GroupBox", 20, 40, 220, 200);
 			ControlStruct button = d.Draw("Button", 250, 60, 310, 85);
 
-			Input.Raise(button.ctrl, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
-			Input.Raise(button.ctrl, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 5 - 190, 5 + 20, 0));
-			Input.Raise(button.ctrl, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5 - 190, 5 + 20, 0));
+			Drag(button.ctrl, -190, 20);
 			Assert.Same(group.ctrl, button.ctrl.Parent);
 
 			d.Window.traveler.Undo();
-
 			Assert.Same(d.Window.guiform, button.ctrl.Parent);
 			Assert.Equal(new Point(250, 60), button.ctrl.Location);
 			Assert.False(button.prop.isGrouped());
+
+			d.Window.traveler.Redo();
+			Assert.Same(group.ctrl, button.ctrl.Parent);
+			Assert.Equal(new Point(40, 40), button.ctrl.Location);
+			Assert.Same(group, button.prop.GetGroup());
+		}
+
+		[Fact]
+		public void APasteIsOneStep()
+		{
+			Design d = new Design();
+			d.Draw("Button", 40, 40, 120, 70);
+			d.Draw("Label", 40, 100, 120, 120);
+			d.SelectAll();
+			d.Key(Keys.ControlKey, Keys.C, Keys.ControlKey, Keys.V);
+			ControlStruct copy = d.Controls.GetStruct("button2");
+
+			d.Window.traveler.Undo();
+			Assert.Equal(2, d.Controls.controls.Count);
+
+			d.Window.traveler.Redo();
+			Assert.Equal(4, d.Controls.controls.Count);
+			Assert.Equal(new Point(50, 50), copy.ctrl.Location);
 		}
 
 		[Fact]
@@ -327,12 +386,14 @@ namespace guie.Tests
 		{
 			string received = Files.Temp("received.py");
 			string interpreter = Path.Combine(Path.GetDirectoryName(received), "python.sh");
-			File.WriteAllText(interpreter, "#!/bin/sh\ncp \"$1\" " + received + "\n");
+			File.WriteAllText(interpreter, "#!/bin/sh\necho \"$1\" > " + received + ".path\ncp \"$1\" " + received + "\n");
 			Process.Start("chmod", "+x " + interpreter).WaitForExit();
 			Design d = Sample();
 			string file = Files.Temp("sample.guiml");
 			d.manager.guimlSave(d.id, file);
 			Settings.PYTHON_PATH = interpreter;
+			string current = Environment.CurrentDirectory;
+			Environment.CurrentDirectory = Path.GetDirectoryName(received);
 			try
 			{
 				Assert.True(new GUICreatorFactory(GuiTypeEnum.wxPython).GUIMLManager.Run(file));
@@ -342,9 +403,11 @@ namespace guie.Tests
 			finally
 			{
 				Settings.PYTHON_PATH = "";
+				Environment.CurrentDirectory = current;
 			}
 
 			Assert.Contains("self.button1 = wx.Button(", File.ReadAllText(received));
+			Assert.Equal(Path.GetDirectoryName(received), Path.GetDirectoryName(File.ReadAllText(received + ".path").Trim()));
 		}
 	}
 }

@@ -151,6 +151,20 @@ namespace guie.Tests
 		}
 
 		[Fact]
+		public void AMoveMarksTheDesignChanged()
+		{
+			Control button = Draw("Button", 40, 60, 140, 90);
+			Assert.True(form.SaveFile(Files.Temp("form.guiml")));
+			Input.Raise(button, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 50, 15, 0));
+			Input.Raise(button, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 50, 15, 0));
+			Assert.Equal("form.guiml", Tabs.SelectedTab.Text);
+
+			Input.Raise(button, "OnKeyDown", new KeyEventArgs(Keys.Right));
+
+			Assert.Equal("form.guiml*", Tabs.SelectedTab.Text);
+		}
+
+		[Fact]
 		public void SnapToGridMovesByTheGrid()
 		{
 			Control button = Draw("Button", 40, 60, 140, 90);
@@ -172,6 +186,21 @@ namespace guie.Tests
 			Assert.True(form.ExportFile(GuiTypeEnum.wxRuby, file));
 
 			Assert.Contains("@button1 = Button.new(@panel, -1, 'button', Point.new(35,37)", File.ReadAllText(file));
+		}
+
+		[Fact]
+		public void AnExportedScriptFindsItsPictureBesideIt()
+		{
+			string png = Files.Temp("picture.png");
+			using (Bitmap bmp = new Bitmap(6, 4))
+				bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+			((PictureBox)Draw("PictureBox", 40, 60, 140, 130)).Image = Image.FromFile(png);
+			string file = Files.Temp("form.py");
+
+			Assert.True(form.ExportFile(GuiTypeEnum.wxPython, file));
+
+			Assert.Contains("wx.Bitmap('picturebox1img.png')", File.ReadAllText(file));
+			Assert.Equal(new string[] { "form.py", "picturebox1img.png" }, Array.ConvertAll(Directory.GetFiles(Path.GetDirectoryName(file)), Path.GetFileName));
 		}
 	}
 }

@@ -124,28 +124,56 @@ namespace guie.Tests
 		}
 
 		[Fact]
-		public void WxRubyWritesGroupBoxesAndWxPerlTreeViews()
+		public void WxRubyAndWxPerlWriteGroupBoxesAndTreeViews()
 		{
 			Design d = new Design();
 			d.Draw("GroupBox", 40, 40, 200, 140);
-			((TreeViewType)d.Draw("TreeView", 220, 40, 320, 140).prop).Nodes.Add("first");
+			((TreeViewType)d.Draw("TreeView", 220, 40, 320, 140).prop).Nodes.Add("first").Nodes.Add("second");
 
-			Assert.Contains("\t\t@groupbox1 = StaticBox.new(@panel, -1, \"groupbox\", Point.new(35,17), Size.new(160, 100))", SaveAndExport(d, GuiTypeEnum.wxRuby));
+			string ruby = SaveAndExport(d, GuiTypeEnum.wxRuby);
+			Assert.Contains("\t\t@groupbox1 = StaticBox.new(@panel, -1, \"groupbox\", Point.new(35,17), Size.new(160, 100))", ruby);
+			Assert.Contains("\t\t@treeview1_root = @treeview1.add_root(\"Root\")", ruby);
+			Assert.Contains("\t\t@treeview1_0 = @treeview1.append_item(@treeview1_root, \"first\")", ruby);
+			Assert.Contains("\t\t@treeview1_00 = @treeview1.append_item(@treeview1_0, \"second\")", ruby);
 			string perl = SaveAndExport(d, GuiTypeEnum.wxPerl);
 			Assert.Contains("$this->{treeview1} = Wx::TreeCtrl->new($panel, -1, [215,17], [100, 100]);", perl);
 			Assert.Contains("$this->{treeview1_0} = $this->{treeview1}->AppendItem($this->{treeview1_root}, \"first\");", perl);
 		}
 
 		[Fact]
-		public void IronPythonListViewSubItemsCarryTheirOwnText()
+		public void IronPythonListViewRowsAndSaveDialogsAreWrittenAsTheyRun()
 		{
 			Design d = new Design();
 			ListViewType listview = (ListViewType)d.Draw("ListView", 40, 40, 200, 140).prop;
 			listview.Items.Add(new ListViewItem(new string[] { "row", "cell" }));
+			d.Draw("Save Dialog", 220, 40, 252, 72);
 
 			string ipy = SaveAndExport(d, GuiTypeEnum.IronPython);
 
 			Assert.Contains("listview1_item01.Text = \"cell\"", ipy);
+			Assert.DoesNotContain("listview1_item00", ipy);
+			Assert.Contains("self.dialogsave1 = SaveFileDialog(Title='Choose a file',", ipy);
+		}
+
+		[Fact]
+		public void ACalendarDateIsReadInTheOrderTheCultureWritesIt()
+		{
+			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			try
+			{
+				foreach (string name in new string[] { "en-US", "en-GB" })
+				{
+					System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(name);
+					Design d = new Design();
+					((MonthCalendarType)d.Draw("Calendar", 40, 40, 240, 200).prop).Today = new DateTime(2020, 5, 3);
+
+					Assert.Contains("dt_Today = DateTime(2020, 5, 3)", SaveAndExport(d, GuiTypeEnum.IronPython));
+				}
+			}
+			finally
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+			}
 		}
 	}
 }
