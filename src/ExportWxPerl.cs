@@ -22,6 +22,7 @@ namespace guie
 			return 
 				"\r\n# Created with FarPy GUIE "+Settings.VERSION+
 				"\r\n\r\nuse Wx;\r\n"+
+				"Wx::InitAllImageHandlers();\r\n"+
 				"package MyApp;\r\n\r\n"+
 				"use vars qw(@ISA);\r\n\r\n"+
 				"@ISA=qw(Wx::App);\r\n\r\n"+
@@ -373,7 +374,7 @@ namespace guie
 				string img_path = prop["Name"]+"img."+format;
 
 				code += Convertor.AddIndentation(2)+"$this->{"+prop["Name"]+"_img} = Wx::Image->new('"+img_path+
-					"');"+Environment.NewLine;
+					"', "+Convertor.GetBitmapType(format)+");"+Environment.NewLine;
 				code += Convertor.AddIndentation(2)+"$this->{"+prop["Name"]+"_bmp} = Wx::Bitmap->new($this->{"+
 					prop["Name"]+"_img});"+Environment.NewLine;
 			}
@@ -693,7 +694,7 @@ namespace guie
 		protected override string MakeForm(string size, string caption, string borderstyle, string showintaskbar,
 			string stayontop, string maximize, string minimize)
 		{
-			string code = "\r\npackage MyFrame;\r\nuse vars qw(@ISA);\r\n@ISA=qw(Wx::Frame);\r\n\r\nsub new {\r\n"+
+			string code = "\r\npackage MyFrame;\r\nuse Wx qw(:everything);\r\nuse vars qw(@ISA);\r\n@ISA=qw(Wx::Frame);\r\n\r\nsub new {\r\n"+
 				Convertor.AddIndentation()+
 				"my( $class ) = shift;\r\n";
 

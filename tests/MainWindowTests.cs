@@ -201,6 +201,10 @@ namespace guie.Tests
 
 			Assert.Contains("wx.Bitmap('picturebox1img.png')", File.ReadAllText(file));
 			Assert.Equal(new string[] { "form.py", "picturebox1img.png" }, Array.ConvertAll(Directory.GetFiles(Path.GetDirectoryName(file)), Path.GetFileName));
+			string perl = Files.Temp("form.pl");
+			Assert.True(form.ExportFile(GuiTypeEnum.wxPerl, perl));
+			Assert.Contains("Wx::Image->new('picturebox1img.png', wxBITMAP_TYPE_PNG)", File.ReadAllText(perl));
+			Assert.Contains("package MyFrame;\r\nuse Wx qw(:everything);", File.ReadAllText(perl));
 		}
 	}
 }
