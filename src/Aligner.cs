@@ -23,10 +23,10 @@ namespace guie
         return;
 
       int parentWidth = guiform.Width;
-      // Starting leftMost at the form width means a control that begins at or beyond that edge is
-      // never picked, which leaves ctrlLeftMost null.
+      // Starting leftMost past any location means the first control is always picked, even one
+      // that begins at or beyond the form's right edge.
       Control ctrlLeftMost = null;
-      int leftMost = parentWidth;
+      int leftMost = int.MaxValue;
       int rightMost = 0;
 
       foreach(ControlStruct cstruct in controls)
@@ -66,7 +66,7 @@ namespace guie
 
       int parentHeight = guiform.Height;
       Control ctrlTopMost = null;
-      int topMost = parentHeight;
+      int topMost = int.MaxValue;
       int bottomMost = 0;
 
       foreach(ControlStruct cstruct in controls)
@@ -97,7 +97,7 @@ namespace guie
       if (controls.Count <= 1)
         return;
 
-      int topMost = guiform.Height;
+      int topMost = int.MaxValue;
 
       foreach (ControlStruct cstruct in controls)
       {
@@ -144,7 +144,7 @@ namespace guie
       if (controls.Count <= 1)
         return;
 
-      int leftMost = guiform.Width;
+      int leftMost = int.MaxValue;
 
       foreach (ControlStruct cstruct in controls)
       {

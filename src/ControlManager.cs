@@ -118,7 +118,7 @@ namespace guie
 
 		/// <summary>
 		/// More than one selected control gets a generic prompt, one control gets a prompt naming
-		/// it, and an empty selection does nothing.
+		/// it, and an empty selection does nothing. The deleted controls leave the selection.
 		/// </summary>
 		private void PreClearControls()
 		{
@@ -126,8 +126,11 @@ namespace guie
 			{
 				DialogResult dr = MessageBox.Show("Delete?", "Delete controls?", MessageBoxButtons.YesNo);
 				if (dr == DialogResult.Yes)
+				{
 					foreach (ControlStruct cstruct in selectedControls)
 						ClearSingleControl(cstruct.ctrl);
+					ClearAllSelections();
+				}
 			}
 			else if (selectedControls.Count == 1)
 			{
@@ -135,7 +138,10 @@ namespace guie
 				ControlType ctype = cstruct.prop;
 				DialogResult dr = MessageBox.Show("Delete?", "Delete control (" + ctype.Name + ") ?", MessageBoxButtons.YesNo);
 				if (dr == DialogResult.Yes)
+				{
 					ClearSingleControl(cstruct.ctrl);
+					ClearAllSelections();
+				}
 			}
 		}
 
@@ -480,7 +486,7 @@ namespace guie
 
 		private Point GetPoint(ControlType ctrl, MouseEventArgs e)
 		{
-			if (ctrl.GetType() == typeof(GUIE_ComboBox))
+			if (ctrl.GetType() == typeof(ComboBoxType))
 				return new Point(ctrl.Location.X + e.X - 1 - Settings.CONTROL_COMBO_OFFSET_FIX, ctrl.Location.Y + e.Y - Settings.CONTROL_COMBO_OFFSET_FIX);
 			return new Point(ctrl.Location.X + e.X - 1, ctrl.Location.Y + e.Y);
 		}

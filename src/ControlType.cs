@@ -631,13 +631,13 @@ namespace guie
 			get {
 				return ctrl.Nodes;
 			} set {
-				// Child nodes are moved, not copied; a node that already has a parent makes the
-				// TreeView throw.
+				// Child nodes are copied with their own children, so the given collection keeps
+				// its nodes.
 				ctrl.Nodes.Clear();
 				foreach(TreeNode node in value) {
 					TreeNode newnode = new TreeNode(node.Text);
 					foreach(TreeNode subnode in node.Nodes)
-						newnode.Nodes.Add(subnode);
+						newnode.Nodes.Add((TreeNode)subnode.Clone());
 					ctrl.Nodes.Add(newnode);
 				}
 			}

@@ -119,9 +119,10 @@ namespace guie {
 					try{
 						bmp.Save(Path.Combine(folder, bmpfile));
 					}catch(System.IO.IOException){
-						// On a save failure, one retry is made with a leading underscore, but the
-						// attribute below still records the name without it.
-						try{ bmp.Save(Path.Combine(folder, "_" + bmpfile)); }
+						// On a save failure, one retry is made with a leading underscore, and the
+						// attribute below records that name.
+						bmpfile = "_" + bmpfile;
+						try{ bmp.Save(Path.Combine(folder, bmpfile)); }
 						catch(Exception ex){
 
 							writer.Close();
@@ -130,7 +131,8 @@ namespace guie {
 							return false;
 						}
                     }catch(System.Runtime.InteropServices.ExternalException){
-						try{ bmp.Save(Path.Combine(folder, "_" + bmpfile)); }
+						bmpfile = "_" + bmpfile;
+						try{ bmp.Save(Path.Combine(folder, bmpfile)); }
 						catch(Exception ex){
 							writer.Close();
 							sw.Close();
@@ -238,11 +240,17 @@ namespace guie {
 
 								try{
 									bmp.Save(Path.Combine(folder, bmpfile));
-								}catch(System.IO.IOException){
-									// An image that cannot be written aborts the save without
-									// reporting and leaves the writer and stream open.
+								}catch(System.IO.IOException ex){
+									// An image that cannot be written aborts the save, closes the
+									// writer and stream, and reports the error.
+									writer.Close();
+									sw.Close();
+									frmError.Show(ex, "Error Saving File!");
 									return false;
-								}catch(System.Runtime.InteropServices.ExternalException){
+								}catch(System.Runtime.InteropServices.ExternalException ex){
+									writer.Close();
+									sw.Close();
+									frmError.Show(ex, "Error Saving File!");
 									return false;
 								}
 

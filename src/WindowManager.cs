@@ -54,6 +54,7 @@ namespace guie
         private bool do_drag = false;
         private PropertyGrid propertyGrid;
         private Settings settings;
+        private Random rand = new Random();
 
 		//----Constructor----
 
@@ -374,9 +375,10 @@ namespace guie
             wstruct.traveler.AddRedo = AddRedo;
             wstruct.traveler.AddUndo = AddUndo;
 
-            // The id is a random double scaled to 0-10000 and turned into a string. Nothing checks
-            // it against existing ids, and the string format follows the current culture.
-            Random rand = new Random();
+            // The id is a random double scaled to 0-10000 and turned into a string, from the one
+            // generator the manager keeps, so windows added in quick succession get different
+            // ids. Nothing checks it against existing ids, and the string format follows the
+            // current culture.
             String id = (rand.NextDouble() * 10000).ToString();
             wstruct.id = id;
 

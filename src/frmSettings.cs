@@ -699,6 +699,14 @@ namespace guie
 
 		private void button2_Click(object sender, System.EventArgs e)
 		{
+			// A blank space count is refused before anything is stored, and the dialog stays open.
+			int numspace;
+			if ( !rbTab.Checked && !int.TryParse(mtxtNumSpace.Text, out numspace) )
+			{
+				errorProvider.SetError(mtxtNumSpace, "bad value entered");
+				return;
+			}
+
 			Settings.MAIN_ASK_EXIT = checkAskClose.Checked;
 			Settings.MAIN_OPEN_MAXIMIZED = rbWindowStateMax.Checked;
 			Settings.SHOW_CODE = cbShowCode.Checked;
@@ -778,7 +786,7 @@ namespace guie
 		/// </summary>
 		private void button1_Click(object sender, System.EventArgs e)
 		{
-			folderBrowserDialog1.ShowDialog();
+			if ( folderBrowserDialog1.ShowDialog() != DialogResult.OK ) return;
 
 			string str = folderBrowserDialog1.SelectedPath + "\\python.exe";
 
@@ -845,7 +853,7 @@ namespace guie
 
 		private void btnRubyBrowse_Click(object sender, System.EventArgs e)
 		{
-			folderBrowserDialog1.ShowDialog();
+			if ( folderBrowserDialog1.ShowDialog() != DialogResult.OK ) return;
 
 			string str = folderBrowserDialog1.SelectedPath + "\\ruby.exe";
 
@@ -901,7 +909,7 @@ namespace guie
 
 		private void button4_Click(object sender, System.EventArgs e)
 		{
-			folderBrowserDialog1.ShowDialog();
+			if ( folderBrowserDialog1.ShowDialog() != DialogResult.OK ) return;
 
 			string str = folderBrowserDialog1.SelectedPath + "\\perl.exe";
 			
@@ -929,7 +937,7 @@ namespace guie
 
 		private void btnIronPythonBrowse_Click(object sender, System.EventArgs e)
 		{
-			folderBrowserDialog1.ShowDialog();
+			if ( folderBrowserDialog1.ShowDialog() != DialogResult.OK ) return;
    
 			string str = folderBrowserDialog1.SelectedPath + "\\ipy.exe";
    

@@ -233,6 +233,18 @@ namespace guie.Tests
 
 			Assert.Equal(40, a.ctrl.Left);
 			Assert.Equal(40, b.ctrl.Left);
+
+			// A selection that starts beyond the form's right and bottom edges.
+			int width = d.Window.guiform.Width, height = d.Window.guiform.Height;
+			a.ctrl.Location = new Point(width + 20, height + 10);
+			b.ctrl.Location = new Point(width + 50, height + 40);
+			d.manager.AlignLefts(d.Window);
+			d.manager.AlignTops(d.Window);
+			Assert.Equal(new Point(width + 20, height + 10), b.ctrl.Location);
+
+			d.manager.AlignCenterHorizontal(d.Window);
+			d.manager.AlignCenterVertical(d.Window);
+			Assert.Equal(new Point((width - a.ctrl.Width) / 2, (height - a.ctrl.Height) / 2), a.ctrl.Location);
 		}
 
 		[Fact]
@@ -274,9 +286,14 @@ namespace guie.Tests
 		{
 			Design d = new Design();
 			ControlStruct button = d.Draw("Button", 40, 40, 120, 70);
+			d.Controls.DrawSelection(button);
 
-			d.Controls.ClearSingleControl(button.ctrl);
+			using (Answer yes = new Answer("Yes"))
+				d.Key(Keys.Delete);
 			Assert.Null(button.ctrl.Parent);
+			// The deleted control has left the selection, so the next key does not move it.
+			d.Key(Keys.Right);
+			Assert.Equal(new Point(40, 40), button.ctrl.Location);
 
 			d.Window.traveler.Undo();
 			Assert.Same(d.Window.guiform, button.ctrl.Parent);

@@ -76,6 +76,38 @@ namespace guie.Tests
 		}
 	}
 
+	/// <summary>
+	/// While it lives, answers each modal dialog by clicking its button with the given text, and
+	/// keeps the dialogs' titles.
+	/// </summary>
+	public class Answer : IDisposable
+	{
+		Timer timer = new Timer();
+		public ArrayList titles = new ArrayList();
+
+		public Answer(string button)
+		{
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+					foreach (Control c in form.Controls)
+						if (form.Modal && c is Button && c.Text.Replace("&", "") == button)
+						{
+							titles.Add(form.Text);
+							((Button)c).PerformClick();
+							return;
+						}
+			};
+			timer.Start();
+		}
+
+		public void Dispose()
+		{
+			timer.Dispose();
+		}
+	}
+
 	public static class Files
 	{
 		public static string Temp(string name)

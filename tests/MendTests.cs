@@ -70,7 +70,7 @@ namespace guie.Tests
 		}
 
 		[Fact]
-		public void AListViewColumnTakenOutStaysOut()
+		public void AssignedColumnsAndNodesReplaceTheControlsOwn()
 		{
 			Design d = new Design();
 			ListViewType listview = (ListViewType)d.Draw("ListView", 40, 40, 200, 140).prop;
@@ -79,6 +79,14 @@ namespace guie.Tests
 			listview.Columns = new string[] { "Name", "Date" };
 
 			Assert.Equal(new string[] { "Name", "Date" }, Array.FindAll(listview.Columns, delegate(string c) { return c != null; }));
+
+			TreeView source = new TreeView();
+			source.Nodes.Add("root").Nodes.Add("leaf");
+			TreeViewType tree = (TreeViewType)d.Draw("TreeView", 220, 40, 320, 140).prop;
+			tree.Nodes = source.Nodes;
+			// The given nodes stay in their own tree: taking one out there leaves the design's.
+			source.Nodes[0].Nodes[0].Remove();
+			Assert.Equal("leaf", tree.Nodes[0].Nodes[0].Text);
 		}
 
 		[Fact]
@@ -104,22 +112,26 @@ namespace guie.Tests
 		}
 
 		[Fact]
-		public void TheSettingsDialogRefusesABlankSize()
+		public void TheSettingsDialogRefusesABlankSizeOrSpaceCount()
 		{
 			using (frmSettings settings = new frmSettings(null, Settings.Instance()))
 			{
 				settings.Show();
-				MaskedTextBox width = null;
-				foreach (Control page in settings.Controls)
-					foreach (Control box in page.Controls)
-						if (box.Name == "mtxtWidth")
-							width = (MaskedTextBox)box;
+				MaskedTextBox width = (MaskedTextBox)settings.Controls.Find("mtxtWidth", true)[0];
 
 				width.Text = "";
 
 				Assert.False(settings.ValidateChildren());
 				width.Text = "640";
 				Assert.True(settings.ValidateChildren());
+
+				// Space indentation with a blank count: Save stores nothing and the dialog stays.
+				TabTypeEnum tabtype = Settings.TABTYPE;
+				((RadioButton)settings.Controls.Find("rbSpace", true)[0]).Checked = true;
+				settings.Controls.Find("mtxtNumSpace", true)[0].Text = "";
+				((Button)settings.Controls.Find("button2", true)[0]).PerformClick();
+				Assert.True(settings.Visible);
+				Assert.Equal(tabtype, Settings.TABTYPE);
 			}
 		}
 
