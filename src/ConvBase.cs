@@ -160,6 +160,15 @@ namespace guie
 		}
 
 		/// <summary>
+		/// A text made fit to stand between single quotes in Perl, Ruby or Python: backslashes and
+		/// apostrophes are escaped, so "Don't" becomes "Don\'t".
+		/// </summary>
+		public static string Quote(string s)
+		{
+			return s == null ? s : s.Replace("\\", "\\\\").Replace("'", "\\'");
+		}
+
+		/// <summary>
 		/// Where the day ('d'), month ('M') or year ('y') stands in a date the current culture
 		/// writes: 0 for the first part, 1 for the second, 2 for the third.
 		/// </summary>

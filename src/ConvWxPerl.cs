@@ -276,12 +276,12 @@ namespace guie
 			if (h.ContainsKey(cursor))
 			{
 				string dummy = (string)(h[cursor]);
-				// Every value is upper-cased, so "wxSizeNS" is returned as "WXSIZENS".
-				return dummy.ToUpper();
+				// The name after the "wx" prefix is upper-cased, so "wxSizeNS" is returned as
+				// "wxSIZENS".
+				return "wx" + dummy.Substring(2).ToUpper();
 			}			
 			else
 			{
-				// The fallback skips the upper-casing applied to matched entries.
 				return "wxDEFAULT";
 			}
 		}

@@ -86,8 +86,14 @@ namespace guie
                 return "";
             }  
 
-                while (xmlTextReader.Read())
+            // ReadInnerXml leaves the reader on the node after the element it read, which the next
+            // turn takes as it is rather than reading past it.
+            bool moved = false;
+            try
+            {
+                while (moved || xmlTextReader.Read())
                 {
+                    moved = false;
                     switch (xmlTextReader.NodeType)
                     {
                         case XmlNodeType.Element:
@@ -104,7 +110,10 @@ namespace guie
                                     xmlTextReader.GetAttribute("ShowInTaskbar"), xmlTextReader.GetAttribute("StayOnTop"), xmlTextReader.GetAttribute("MaximizeBox"), xmlTextReader.GetAttribute("MinimizeBox"));
 
                             else if (xmlTextReader.Name == "Nodes")
+                            {
                                 SetProp(ref stack_controls, xmlTextReader.Name, xmlTextReader.ReadInnerXml());
+                                moved = true;
+                            }
                             else
                                 SetProp(ref stack_controls, xmlTextReader.Name, xmlTextReader.ReadString());
                             break;
@@ -129,7 +138,11 @@ namespace guie
                 codes += sb_groupbox_code;
                 codes += sb_code;
                 codes += GetFooter();
+            }
+            finally
+            {
                 xmlTextReader.Close();
+            }
 
             return codes;
         }

@@ -93,15 +93,14 @@ class MyForm(Form):
 		}
 		
 		/// <summary>
-		/// Produces e.g. "Font = Font('Arial', 9.75)". Size.ToString uses the current culture, so a
-		/// comma decimal separator would split the size into two arguments.
+		/// Produces e.g. "Font = Font('Arial', 9.75)", with a point whatever the culture.
 		/// </summary>
 		string AddFont(string font)
 		{
 			if (font != null){
 				Font f = ConvBase.ConvFont(font);
 				string fnt = "Font = Font("+"'"+f.Name.ToString()+"'"+", "+
-											f.Size.ToString()+ ")";
+											f.Size.ToString(System.Globalization.CultureInfo.InvariantCulture)+ ")";
 				return fnt;
 			}
 			return "";
@@ -215,7 +214,7 @@ class MyForm(Form):
 		string MakeButton(Hashtable prop)
 		{
 			return	Convertor.AddIndentation(2) + "self." + prop["Name"] + " = Button" +
-					"(Text='" + prop["Text"] +
+					"(Text='" + ConvBase.Quote((string)prop["Text"]) +
 					"', " + "Location=" + GetLocation(prop) + 
 					", " + "Size=Size(" + (string)prop["Width"] +
 					", " + (string)prop["Height"] +
@@ -229,7 +228,7 @@ class MyForm(Form):
 		string MakeTextBox(Hashtable prop)
 		{
 			string txt = 			Convertor.AddIndentation(2) + "self." + prop["Name"] + " = TextBox" +
-									"(Text='" + prop["Text"] +
+									"(Text='" + ConvBase.Quote((string)prop["Text"]) +
 									"', " + "Location=" + GetLocation(prop) + 
 									", " + "Size=Size(" + (string)prop["Width"] +
 									", " + (string)prop["Height"] +
@@ -250,7 +249,7 @@ class MyForm(Form):
 		string MakeLabel(Hashtable prop)
 		{
 			return 	Convertor.AddIndentation(2) + "self." + prop["Name"] + " = Label" +
-					"(Text='" + prop["Text"] +
+					"(Text='" + ConvBase.Quote((string)prop["Text"]) +
 					"', " + "Location=" + GetLocation(prop) + 
 					", " + "Size=Size(" + (string)prop["Width"] +
 					", " + (string)prop["Height"] +
@@ -264,16 +263,16 @@ class MyForm(Form):
 		string MakeCheckBox(Hashtable prop)
 		{
 			string chk =	Convertor.AddIndentation(2) + "self." + prop["Name"] + " = CheckBox" +
-									"(Text='" + prop["Text"] +
+									"(Text='" + ConvBase.Quote((string)prop["Text"]) +
 									"', " + "Location=" + GetLocation(prop) + 
 									", " + "Size=Size(" + (string)prop["Width"] +
 									", " + (string)prop["Height"] +
 									"))" +
 									Environment.NewLine;
 
-			// Only the empty string skips the Checked line; the Value text is copied into the
-			// script as it stands, so it has to be a valid Python expression.
-			if ((string)prop["Value"] != "")
+			// A missing Value skips the Checked line; the Value text is copied into the script as
+			// it stands, so it has to be a valid Python expression.
+			if ((string)prop["Value"] != null)
 				chk += Convertor.AddIndentation(2) + "self." + prop["Name"] + ".Checked = " + prop["Value"].ToString() + Environment.NewLine;
 			
 			chk += AddCommon(prop) + Environment.NewLine;
@@ -286,14 +285,14 @@ class MyForm(Form):
 		string MakeRadioButton(Hashtable prop)
 		{
 			string rb =		Convertor.AddIndentation(2) + "self." + prop["Name"] + " = RadioButton" +
-									"(Text='" + prop["Text"] +
+									"(Text='" + ConvBase.Quote((string)prop["Text"]) +
 									"', " + "Location=" + GetLocation(prop) + 
 									", " + "Size=Size(" + (string)prop["Width"] +
 									", " + (string)prop["Height"] +
 									"))" +
 									Environment.NewLine;
 
-			if ((string)prop["Value"] != "")
+			if ((string)prop["Value"] != null)
 				rb += Convertor.AddIndentation(2) + "self." + prop["Name"] + ".Checked = " + prop["Value"].ToString() + Environment.NewLine;
 			
 			rb += AddCommon(prop) + Environment.NewLine;
@@ -323,7 +322,7 @@ class MyForm(Form):
 		string MakeComboBox(Hashtable prop)
 		{
 			string cmb=		Convertor.AddIndentation(2) + "self." + prop["Name"] + " = ComboBox" +
-									"(Text='" + prop["Text"] +
+									"(Text='" + ConvBase.Quote((string)prop["Text"]) +
 									"', " + "Location=" + GetLocation(prop) + 
 									", " + "Size=Size(" + (string)prop["Width"] +
 									", " + (string)prop["Height"] +
@@ -373,10 +372,11 @@ class MyForm(Form):
 				// Loads the image here only to make an unreadable or missing file fail during
 				// export rather than when the script runs; the loaded image itself is not used.
 				System.Drawing.Image img = System.Drawing.Image.FromFile((string)prop["Image"]);
+				img.Dispose();
 				
 				// The generated script reads the image from the same path at run time, so the path
 				// must still be valid on the machine that runs it.
-				pBox +=  Convertor.AddIndentation(2) + "self." + prop["Name"] + "_img = Image.FromFile('" + (string)prop["Image"] + "')" + 
+				pBox +=  Convertor.AddIndentation(2) + "self." + prop["Name"] + "_img = Image.FromFile('" + ConvBase.Quote((string)prop["Image"]) + "')" + 
 					Environment.NewLine;
 			}else{
 				// An empty Image path gives the control no image, by assigning None below.
@@ -441,10 +441,10 @@ class MyForm(Form):
 			cal +=  Convertor.AddIndentation(2) + "self." + prop["Name"] + ".MinDate = dt_MinDate" + Environment.NewLine;
 			cal += Convertor.DateTime2String((string)prop["MaxDate"], "MaxDate");
 			cal +=  Convertor.AddIndentation(2) + "self." + prop["Name"] + ".MaxDate = dt_MaxDate" + Environment.NewLine;
-			// Title colours are passed by colour name rather than by RGB as in AddCommon, so they
-			// depend on Color.Name giving a name that Color.FromName accepts.
-			cal +=  Convertor.AddIndentation(2) + "self." + prop["Name"] + ".TitleBackColor = Color.FromName('" + ConvBase.ConvColor((string)prop["TitleBackColor"]).Name + "')" + Environment.NewLine;
-			cal +=  Convertor.AddIndentation(2) + "self." + prop["Name"] + ".TitleForeColor = Color.FromName('" + ConvBase.ConvColor((string)prop["TitleForeColor"]).Name + "')" + Environment.NewLine;
+			// Title colours are passed by RGB as in AddCommon, so a colour with no name keeps it.
+			Color back = ConvBase.ConvColor((string)prop["TitleBackColor"]), fore = ConvBase.ConvColor((string)prop["TitleForeColor"]);
+			cal +=  Convertor.AddIndentation(2) + "self." + prop["Name"] + ".TitleBackColor = Color.FromArgb(" + back.R + ", " + back.G + ", " + back.B + ")" + Environment.NewLine;
+			cal +=  Convertor.AddIndentation(2) + "self." + prop["Name"] + ".TitleForeColor = Color.FromArgb(" + fore.R + ", " + fore.G + ", " + fore.B + ")" + Environment.NewLine;
 			
 			cal += AddCommon(prop) + Environment.NewLine;
 			return cal;
@@ -611,7 +611,7 @@ class MyForm(Form):
 									" = FontDialog(ShowEffects=" + ((string)prop["ShowEffects"]) +
 									", Color=Color.FromArgb(" + cl.R.ToString() + ", "+cl.G.ToString() + ", "+cl.B.ToString() +
 									"), Font=Font('" + f.Name +
-									"', " + f.Size.ToString() +
+									"', " + f.Size.ToString(System.Globalization.CultureInfo.InvariantCulture) +
 									"))" + 
 									Environment.NewLine;
 			return dlg;
@@ -657,7 +657,7 @@ class MyForm(Form):
 			string form =  Convertor.AddIndentation(2) + "self.MaximizeBox = " 		+ Convertor.GetMaximizeBox(maximize) + Environment.NewLine +
 			  				Convertor.AddIndentation(2) + "self.MinimizeBox = " 		+ Convertor.GetMinimizeBox(minimize) + Environment.NewLine +
 							Convertor.AddIndentation(2) + "self.ShowInTaskbar = " 	+ Convertor.GetShowInTaskbar(showintaskbar) + Environment.NewLine +
-							Convertor.AddIndentation(2) + "self.GetStayOnTop = " 	+ Convertor.GetStayOnTop(stayontop) + Environment.NewLine +
+							Convertor.AddIndentation(2) + "self.TopMost = " 	+ Convertor.GetStayOnTop(stayontop) + Environment.NewLine +
 			  				Convertor.AddIndentation(2) + "self.FormBorderStyle = " + Convertor.GetBorderStyle(borderstyle) + Environment.NewLine +
 							Convertor.AddIndentation(2) + "self.Size = " 			+ Convertor.Size2String(size) + Environment.NewLine +
 							Convertor.AddIndentation(2) + "self.Text = \"" + caption + "\"" + Environment.NewLine;
@@ -687,12 +687,14 @@ class MyForm(Form):
 			try{
 				proc.Start();
 			}catch(System.ComponentModel.Win32Exception){
+				proc.Dispose();
 				ErrorHandling.ReportError("Can't Locate IronPython (ipy.exe). \nMake sure the IronPython location specified in the Settings Window is correct.");				
 				return;
 			}
 			// Blocks until the generated window is closed; the script file is deleted only after
 			// that, because the interpreter reads it while running.
 			proc.WaitForExit();
+			proc.Dispose();
 
 			System.IO.File.Delete(filename);
 		}

@@ -202,7 +202,7 @@ namespace guie
 			string code = Convertor.AddIndentation(2)+"$this->{"+prop["Name"]+"} = Wx::Button->new("+
 				GetParent(prop)+
 				", -1, '"+
-				prop["Text"]+
+				ConvBase.Quote((string)prop["Text"])+
 				"',"+
 				GetLocation(prop)+
 				", ["+(string)prop["Width"]+", "+
@@ -221,7 +221,7 @@ namespace guie
 			string code = Convertor.AddIndentation(2)+"$this->{"+prop["Name"]+"} = Wx::TextCtrl->new("+
 				GetParent(prop)+
 				", -1, '"+
-				prop["Text"]+
+				ConvBase.Quote((string)prop["Text"])+
 				"', "+
 				GetLocation(prop)+
 				", ["+(string)prop["Width"]+", "+
@@ -238,7 +238,7 @@ namespace guie
 			string code = Convertor.AddIndentation(2)+"$this->{"+prop["Name"]+"} = Wx::StaticText->new("+
 				GetParent(prop)+
 				", -1, '"+
-				prop["Text"]+
+				ConvBase.Quote((string)prop["Text"])+
 				"', "+
 				GetLocation(prop)+
 				", ["+(string)prop["Width"]+", "+
@@ -255,16 +255,15 @@ namespace guie
 			string code = Convertor.AddIndentation(2)+"$this->{"+prop["Name"]+"} = Wx::CheckBox->new("+
 				GetParent(prop)+
 				", -1, '"+
-				prop["Text"]+
+				ConvBase.Quote((string)prop["Text"])+
 				"', "+
 				GetLocation(prop)+
 				", ["+(string)prop["Width"]+", "+
 				(string)prop["Height"]+"]);"+Environment.NewLine;
 			
 			code+=AddCommon(prop);
-			// A missing Value reads as null, which is not equal to "", so this test passes and
-			// AddValue then returns an empty string, leaving a bare "->;" call in the output.
-			if (((string)prop["Value"])!="")
+			// A missing Value reads as null and writes no call.
+			if (((string)prop["Value"])!=null)
 				code+=Convertor.AddIndentation(2)+"$this->{"+prop["Name"]+"}->"+
 					AddValue((string)prop["Value"])+";"+Environment.NewLine;
 			code+=Environment.NewLine;
@@ -277,14 +276,14 @@ namespace guie
 			string code = Convertor.AddIndentation(2)+"$this->{"+prop["Name"]+"} = Wx::RadioButton->new("+
 				GetParent(prop)+
 				", -1, '"+
-				prop["Text"]+
+				ConvBase.Quote((string)prop["Text"])+
 				"', "+
 				GetLocation(prop)+
 				", ["+(string)prop["Width"]+", "+
 				(string)prop["Height"]+"]);"+Environment.NewLine;
 
 			code+=AddCommon(prop);
-			if (((string)prop["Value"])!="")
+			if (((string)prop["Value"])!=null)
 				code+=Convertor.AddIndentation(2)+"$this->{"+prop["Name"]+"}->"+
 					AddValue((string)prop["Value"])+";"+Environment.NewLine;
 			code+=Environment.NewLine;
@@ -322,7 +321,7 @@ namespace guie
 			code+=Convertor.AddIndentation(2)+"$this->{"+prop["Name"]+"} = Wx::ComboBox->new("+
 				GetParent(prop)+
 				", -1, '"+
-				prop["Text"]+
+				ConvBase.Quote((string)prop["Text"])+
 				"', "+
 				GetLocation(prop)+
 				", ["+(string)prop["Width"]+", "+
@@ -371,6 +370,7 @@ namespace guie
 				// exception is not caught here.
 				System.Drawing.Image img = System.Drawing.Image.FromFile((string)prop["Image"]);
 				string format = ConvBase.GetImageFormat(img.RawFormat,(string)prop["Image"]);
+				img.Dispose();
 				string img_path = prop["Name"]+"img."+format;
 
 				code += Convertor.AddIndentation(2)+"$this->{"+prop["Name"]+"_img} = Wx::Image->new('"+img_path+
@@ -710,7 +710,7 @@ namespace guie
 			// design.
 			code+=Convertor.AddIndentation(2)+
 				"my $this = $class->SUPER::new( undef, -1, '"+
-				caption+
+				ConvBase.Quote(caption)+
 				"', [-1,-1], "+
 				Convertor.Size2String(size)+");"+
 				Environment.NewLine;
@@ -747,12 +747,15 @@ namespace guie
 			}
 			catch (System.ComponentModel.Win32Exception)
 			{
+				p.Dispose();
+				File.Delete(filename);
 				ErrorHandling.ReportError("Can't Locate Perl. \nMake sure the Perl location specified in the Settings Window is correct.");
 				return;
 			}
 			// Blocks until the interpreter exits so the script is still on disk while it runs; the
 			// delete below must stay after this wait.
 			p.WaitForExit();
+			p.Dispose();
 
 			File.Delete(filename);
 		}

@@ -92,7 +92,7 @@ namespace guie
                 Font newFont = ConvBase.ConvFont( font );
                 // Only size and face name carry over; family, style and weight are always emitted
                 // as the wx defaults, so bold or italic settings are not reproduced.
-                string retval = "SetFont(wx.Font("+newFont.Size+", wx.FONTFAMILY_DEFAULT, wx.FONTSTYLE_NORMAL, wx.FONTWEIGHT_NORMAL, 0, '"+newFont.Name.ToString()+"'))";
+                string retval = "SetFont(wx.Font("+newFont.Size.ToString(System.Globalization.CultureInfo.InvariantCulture)+", wx.FONTFAMILY_DEFAULT, wx.FONTSTYLE_NORMAL, wx.FONTWEIGHT_NORMAL, 0, '"+newFont.Name.ToString()+"'))";
                 return retval;
             }
             else
@@ -207,9 +207,9 @@ namespace guie
         {
             string str;
 
-            // Text and other string properties are placed inside single quotes as they are, so a
-            // value containing a quote or backslash changes the generated Python.
-            str = Convertor.AddIndentation(2) + "self." + prop["Name"] + " = wx.Button(" + GetParent(prop) + ", -1, '" + prop["Text"]
+            // Text is escaped for its single quotes; other string properties are placed inside
+            // them as they are, so a quote or backslash in those changes the generated Python.
+            str = Convertor.AddIndentation(2) + "self." + prop["Name"] + " = wx.Button(" + GetParent(prop) + ", -1, '" + ConvBase.Quote((string)prop["Text"])
                          + "', " + GetLocation(prop) + ", (" + (string)prop["Width"] + ", " + (string)prop["Height"] + "))" + Environment.NewLine;
             str += AddCommon( prop );
             str += Environment.NewLine;
@@ -221,7 +221,7 @@ namespace guie
         {
             string str;
 
-            str = Convertor.AddIndentation(2) + "self." + prop["Name"] + " = wx.TextCtrl(" + GetParent( prop) + ", -1, '"+prop["Text"]
+            str = Convertor.AddIndentation(2) + "self." + prop["Name"] + " = wx.TextCtrl(" + GetParent( prop) + ", -1, '"+ConvBase.Quote((string)prop["Text"])
                             +"', " +GetLocation( prop)+", size=("
                             + (string)prop["Width"] + ", " + (string)prop["Height"] + ")";
 
@@ -242,7 +242,7 @@ namespace guie
         {
             string str;
 
-            str = Convertor.AddIndentation(2) + "self." + prop["Name"] + " = wx.StaticText(" + GetParent( prop ) + ", -1, '" + prop["Text"]
+            str = Convertor.AddIndentation(2) + "self." + prop["Name"] + " = wx.StaticText(" + GetParent( prop ) + ", -1, '" + ConvBase.Quote((string)prop["Text"])
                    + "', " + GetLocation( prop ) + ", (" + (string)prop["Width"] + ", " + (string)prop["Height"] + "))" + Environment.NewLine;
             str += AddCommon( prop );
             str += Environment.NewLine;
@@ -254,11 +254,10 @@ namespace guie
         {
             string str;
 
-            str = Convertor.AddIndentation(2) + "self." + prop["Name"] + " = wx.CheckBox(" + GetParent( prop) + ", -1, '"+prop["Text"]+"', " + GetLocation( prop) + ", (" + (string)prop["Width"] + ", " + (string)prop["Height"] + "))" + Environment.NewLine;
+            str = Convertor.AddIndentation(2) + "self." + prop["Name"] + " = wx.CheckBox(" + GetParent( prop) + ", -1, '"+ConvBase.Quote((string)prop["Text"])+"', " + GetLocation( prop) + ", (" + (string)prop["Width"] + ", " + (string)prop["Height"] + "))" + Environment.NewLine;
             str += AddCommon( prop );
-            // Only an empty string skips the SetValue call; a missing key gives null, which passes
-            // this test and AddValue then returns "", emitting a line ending in a bare ".".
-            if( (string)prop["Value"] != "" )
+            // A missing key gives null and writes no SetValue call.
+            if( (string)prop["Value"] != null )
                 str += Convertor.AddIndentation(2) + "self." + prop["Name"] + "." + AddValue( (string)prop["Value"] ) + Environment.NewLine;
             str += Environment.NewLine;
 
@@ -269,9 +268,9 @@ namespace guie
         {
             string str;
 
-            str = Convertor.AddIndentation(2) + "self." + prop["Name"] + " = wx.RadioButton(" + GetParent( prop) + ", -1, '" + prop["Text"] + "', " + GetLocation( prop) + ", (" + (string)prop["Width"] + ", " + (string)prop["Height"] + "))" + Environment.NewLine;
+            str = Convertor.AddIndentation(2) + "self." + prop["Name"] + " = wx.RadioButton(" + GetParent( prop) + ", -1, '" + ConvBase.Quote((string)prop["Text"]) + "', " + GetLocation( prop) + ", (" + (string)prop["Width"] + ", " + (string)prop["Height"] + "))" + Environment.NewLine;
             str += AddCommon( prop );
-            if( (string)prop["Value"] != "" )
+            if( (string)prop["Value"] != null )
                 str += Convertor.AddIndentation(2) + "self." + prop["Name"] + "." + AddValue( (string)prop["Value"] ) + Environment.NewLine;
             str += Environment.NewLine;
 
@@ -300,7 +299,7 @@ namespace guie
             // This line ends with "\n" rather than Environment.NewLine, unlike the other generated
             // lines.
             str = Convertor.AddIndentation(2) + "self." + prop["Name"] + "_list = " + Convertor.List2String((string)prop["Items"]) + "\n";
-            str += Convertor.AddIndentation(2) + "self." + prop["Name"] + " = wx.ComboBox(" + GetParent( prop) + ", -1, '" + prop["Text"] + "', " + GetLocation( prop)
+            str += Convertor.AddIndentation(2) + "self." + prop["Name"] + " = wx.ComboBox(" + GetParent( prop) + ", -1, '" + ConvBase.Quote((string)prop["Text"]) + "', " + GetLocation( prop)
                       + ", (" + (string)prop["Width"] + ", " + (string)prop["Height"] + "), self." +prop["Name"] + "_list)" + Environment.NewLine;
 
             str += AddCommon( prop );
@@ -344,6 +343,7 @@ namespace guie
                 // propagates out of the export.
                 System.Drawing.Image img = System.Drawing.Image.FromFile( (string)prop["Image"] );
                 string format = ConvBase.GetImageFormat( img.RawFormat, (string)prop["Image"] );
+                img.Dispose();
                 img_file = prop["Name"] + "img." + format;
                 str = Convertor.AddIndentation(2) + "self." + prop["Name"] + "_bmp = wx.Bitmap('" + img_file + "')" + Environment.NewLine;
                 str += Convertor.AddIndentation(2) + "self." + prop["Name"] + "_bmp.LoadFile('" + img_file + "', "
@@ -582,7 +582,7 @@ namespace guie
 
             str += Convertor.AddIndentation(2) + "self." + prop["Name"] + "_data.SetColour(wx.Colour(" +curColor.R +", " +curColor.G +", "+curColor.B+"))" + Environment.NewLine;
 
-            str += Convertor.AddIndentation(2) + "self." + prop["Name"] + "_data.SetInitialFont(wx.Font(" +newFont.Size+", wx.FONTFAMILY_DEFAULT, wx.FONTSTYLE_NORMAL, wx.FONTWEIGHT_NORMAL, 0, '"+newFont.Name.ToString()+"'))" + Environment.NewLine;
+            str += Convertor.AddIndentation(2) + "self." + prop["Name"] + "_data.SetInitialFont(wx.Font(" +newFont.Size.ToString(System.Globalization.CultureInfo.InvariantCulture)+", wx.FONTFAMILY_DEFAULT, wx.FONTSTYLE_NORMAL, wx.FONTWEIGHT_NORMAL, 0, '"+newFont.Name.ToString()+"'))" + Environment.NewLine;
 
             str += Convertor.AddIndentation(2) + "self." + prop["Name"] + "_dlg = wx.FontDialog(self.panel, " +"self." + prop["Name"] + "_data)" + Environment.NewLine;
 
@@ -672,7 +672,7 @@ namespace guie
             exStyle = "wx.CLOSE_BOX | wx.SYSTEM_MENU | wx.CAPTION | " + Convertor.GetBorderStyle(borderstyle) + " | "+ Convertor.GetShowInTaskbar(showintaskbar) + " | " + Convertor.GetStayOnTop(stayontop) +" | "+Convertor.GetMaximizeBox(maximize) + " | " + Convertor.GetMinimizeBox(minimize);
 
 
-            scode = Convertor.AddIndentation(2) + "wx.Frame.__init__(self, parent, -1, '" + caption + "', wx.DefaultPosition, " + Convertor.Size2String(size) + ", style=" + exStyle + ")" + Environment.NewLine;
+            scode = Convertor.AddIndentation(2) + "wx.Frame.__init__(self, parent, -1, '" + ConvBase.Quote(caption) + "', wx.DefaultPosition, " + Convertor.Size2String(size) + ", style=" + exStyle + ")" + Environment.NewLine;
             // Controls are all created with "self.panel" as parent (see GetParent), so this panel
             // line must come out before any control code.
             scode = scode + Convertor.AddIndentation(2)+"self.panel = wx.Panel(self, -1)" + Environment.NewLine;
@@ -704,12 +704,14 @@ namespace guie
             }
             catch ( System.ComponentModel.Win32Exception )
             {
+                thisProc.Dispose();
                 ErrorHandling.ReportError( "Can't Locate Python. \nMake sure the Python location specified in the Settings Window is correct." );
                 return;
             }
 
             // Blocks the designer's calling thread until the Python program is closed by the user.
             thisProc.WaitForExit();
+            thisProc.Dispose();
 
             // The script is removed only after the interpreter process has exited, so it can still
             // be read while it runs; the early return on a launch failure leaves the file on disk.

@@ -93,7 +93,7 @@ namespace guie
 			if (font != null)
 			{
 				Font fnt = ConvBase.ConvFont(font);
-				string buff = "set_font(Font.new(" + fnt.Size.ToString() + ", FONTFAMILY_DEFAULT, FONTSTYLE_NORMAL, FONTWEIGHT_NORMAL, FALSE, '"+ fnt.Name.ToString() + "'))";
+				string buff = "set_font(Font.new(" + fnt.Size.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", FONTFAMILY_DEFAULT, FONTSTYLE_NORMAL, FONTWEIGHT_NORMAL, FALSE, '"+ fnt.Name.ToString() + "'))";
 				return buff;
 			}
 			else return "";
@@ -183,7 +183,7 @@ namespace guie
 		{
 			
 			string buff = "\t\t@" + prop[ "Name"] + 
-						  " = Button.new(" + GetParent(prop) + ", -1, '" + prop[ "Text"] + "', Point.new" + 
+						  " = Button.new(" + GetParent(prop) + ", -1, '" + ConvBase.Quote((string)prop[ "Text"]) + "', Point.new" + 
 						  GetLocation(prop) + ", Size.new(" + (string)prop[ "Width"] + ", " + 
 						  (string)prop[ "Height"] + "))" + System.Environment.NewLine;
 
@@ -196,7 +196,7 @@ namespace guie
 		private string MakeTextBox(Hashtable prop)
 		{
 			string buff = "\t\t@" + prop[ "Name"] + 
-						  " = TextCtrl.new(" + GetParent(prop) + ", -1, '" + prop[ "Text"] + 
+						  " = TextCtrl.new(" + GetParent(prop) + ", -1, '" + ConvBase.Quote((string)prop[ "Text"]) + 
 						  "', Point.new" + GetLocation(prop) + ", "+
 						  "size=Size.new(" + (string)prop[ "Width"] + ", " + 
 						  (string)prop[ "Height"] + ")";
@@ -214,7 +214,7 @@ namespace guie
 		private string MakeLabel(Hashtable prop)
 		{
 			string buff = "\t\t@" + prop[ "Name"] + 
-						  " = StaticText.new(" + GetParent(prop) + ", -1, '" + prop[ "Text"] + 
+						  " = StaticText.new(" + GetParent(prop) + ", -1, '" + ConvBase.Quote((string)prop[ "Text"]) + 
 						  "', Point.new" + GetLocation(prop) + ", Size.new(" + 
 						  (string)prop[ "Width"] + ", " + (string)prop[ "Height"] + "))" +
 						  System.Environment.NewLine;
@@ -228,12 +228,12 @@ namespace guie
 		private string MakeCheckBox(Hashtable prop)
 		{
 			string buff = "\t\t@" + prop[ "Name"] + 
-						  " = CheckBox.new(" + GetParent(prop) + ", -1, '" + prop[ "Text"]+ "', Point.new" + 
+						  " = CheckBox.new(" + GetParent(prop) + ", -1, '" + ConvBase.Quote((string)prop[ "Text"])+ "', Point.new" + 
 						  GetLocation(prop) + ", Size.new(" + (string)prop[ "Width"] + ", " + 
 						  (string)prop[ "Height"] + "))" + System.Environment.NewLine;
 
 			buff += AddCommon(prop);
-			if ((string)prop[ "Value"]!="")
+			if ((string)prop[ "Value"]!=null)
 				buff += "\t\t@" + prop[ "Name"] + "." + AddValue((string)prop[ "Value"])+
 						System.Environment.NewLine;
 			buff += System.Environment.NewLine;
@@ -243,13 +243,13 @@ namespace guie
 		private string MakeRadioButton(Hashtable prop)
 		{
 			string buff = "\t\t@" + prop[ "Name"] + 
-						  " = RadioButton.new(" + GetParent(prop) + ", -1, '" + prop[ "Text"] + 
+						  " = RadioButton.new(" + GetParent(prop) + ", -1, '" + ConvBase.Quote((string)prop[ "Text"]) + 
 						  "', Point.new" + GetLocation(prop) + ", Size.new(" + 
 						  (string)prop[ "Width"] + ", " + (string)prop[ "Height"] + "))" +
 						  System.Environment.NewLine;
 
 			buff += AddCommon(prop);
-			if ((string)prop[ "Value"]!="")
+			if ((string)prop[ "Value"]!=null)
 				buff += "\t\t@" + prop[ "Name"] + "." + AddValue((string)prop[ "Value"])+
 						System.Environment.NewLine;
 			buff += System.Environment.NewLine;
@@ -277,7 +277,7 @@ namespace guie
 			string buff = "\t\t" + prop[ "Name"] + "_list = " + 
 						  Convertor.List2String((string)prop[ "Items"]) + "\n";
 			buff += "\t\t@" + prop[ "Name"] + " = ComboBox.new(" + GetParent(prop) + ", -1, '" +
-						  prop["Text"] + "', Point.new" +
+						  ConvBase.Quote((string)prop["Text"]) + "', Point.new" +
 						  GetLocation(prop) + ", Size.new(" + (string)prop[ "Width"] + ", " + 
 						  (string)prop[ "Height"] + "), "+ prop[ "Name"] +"_list)"+
 						  System.Environment.NewLine;
@@ -312,6 +312,7 @@ namespace guie
 			{
 				Image img = Image.FromFile((string)prop[ "Image"]);
 				string ext = ConvBase.GetImageFormat(img.RawFormat, (string)prop[ "Image"]);
+				img.Dispose();
 				string filename = prop["Name"] + "img." + ext;
 
 				buff += "\t\t" + prop[ "Name"] + "_img = Image.new('" + filename +"')" + System.Environment.NewLine;
@@ -636,7 +637,7 @@ namespace guie
 			flags += " | " + Convertor.GetMaximizeBox(maximize);
 			flags += " | " + Convertor.GetMinimizeBox(minimize);
 
-			string form = "\t\tsuper(nil, -1, '" + caption + 
+			string form = "\t\tsuper(nil, -1, '" + ConvBase.Quote(caption) + 
 								  "', Point.new(-1,-1), Size.new" + 
 								  Convertor.Size2String(size) + ", style="+
 								  flags +")" + 
@@ -678,6 +679,7 @@ namespace guie
 			}
 			catch (System.ComponentModel.Win32Exception)
 			{
+				proc.Dispose();
 				ErrorHandling.ReportError("Can't Locate Ruby. \nMake sure the Ruby location specified in the Settings Window is correct.");
 				return;
 			}
@@ -686,6 +688,7 @@ namespace guie
 			// interpreter may still be loading it. This call blocks the designer until the Ruby
 			// window is closed.
 			proc.WaitForExit();
+			proc.Dispose();
 			File.Delete(filename);
 		}
 	}

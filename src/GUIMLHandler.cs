@@ -312,7 +312,11 @@ namespace guie {
 			}
 
 			try{
-				while (reader.Read()) {
+				// ReadInnerXml leaves the reader on the node after the element it read, which the
+				// next turn takes as it is rather than reading past it.
+				bool moved = false;
+				while (moved || reader.Read()) {
+					moved = false;
 					switch (reader.NodeType) {
 						case XmlNodeType.Element: // The node is an element.
 							// A control element starts a new control; its child elements are read
@@ -425,6 +429,7 @@ namespace guie {
 									// ReadInnerXml consumes the nested node markup and moves the
 									// reader past this element, so the name is captured first.
 									string inner = reader.ReadInnerXml();
+									moved = true;
 
 									TreeNode[] nodes = ConvBase.ConvTree(inner);
 

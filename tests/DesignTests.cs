@@ -56,10 +56,10 @@ namespace guie.Tests
 		internal static Design Sample()
 		{
 			Design d = new Design();
-			d.Window.props.Caption = "Sample";
+			d.Window.props.Caption = "Sam's sample";
 			d.Window.props.Size = new Size(420, 320);
 			ButtonType button = (ButtonType)d.Draw("Button", 20, 40, 120, 70).prop;
-			button.Text = "Press";
+			button.Text = "Don't press";
 			button.BackColor = Color.FromArgb(255, 0, 0);
 			button.Font = new Font("Arial", 12f);
 			TextBoxType text = (TextBoxType)d.Draw("TextBox", 20, 80, 160, 100).prop;
@@ -89,7 +89,7 @@ namespace guie.Tests
 			Design e = new Design();
 			Assert.True(e.manager.guimlOpen(e.id, file));
 
-			Assert.Equal("Sample", e.Window.props.Caption);
+			Assert.Equal("Sam's sample", e.Window.props.Caption);
 			Assert.Equal(new Size(420, 320), e.Window.props.Size);
 			Assert.Equal(d.Controls.controls.Count, e.Controls.controls.Count);
 			for (int i = 0; i < d.Controls.controls.Count; i++)
@@ -101,7 +101,7 @@ namespace guie.Tests
 				Assert.Equal(a.ctrl.Bounds, b.ctrl.Bounds);
 			}
 			ButtonType button = (ButtonType)e.Controls.GetStruct("button1").prop;
-			Assert.Equal("Press", button.Text);
+			Assert.Equal("Don't press", button.Text);
 			Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), button.BackColor.ToArgb());
 			Assert.Equal(12f, button.Font.Size);
 			Assert.Equal("hello", ((TextBoxType)e.Controls.GetStruct("textbox1").prop).Text);
@@ -131,8 +131,8 @@ namespace guie.Tests
 			Assert.True(d.manager.guimlSave(d.id, file));
 
 			string py = Export(GuiTypeEnum.wxPython, file);
-			Assert.Contains("\t\twx.Frame.__init__(self, parent, -1, 'Sample', wx.DefaultPosition, (420, 320), style=wx.CLOSE_BOX | wx.SYSTEM_MENU | wx.CAPTION | wx.RESIZE_BORDER | 0 | 0 | wx.MAXIMIZE_BOX | wx.MINIMIZE_BOX)", py);
-			Assert.Contains("\t\tself.button1 = wx.Button(self.panel, -1, 'Press', (15,17), (100, 30))", py);
+			Assert.Contains("\t\twx.Frame.__init__(self, parent, -1, 'Sam\\'s sample', wx.DefaultPosition, (420, 320), style=wx.CLOSE_BOX | wx.SYSTEM_MENU | wx.CAPTION | wx.RESIZE_BORDER | 0 | 0 | wx.MAXIMIZE_BOX | wx.MINIMIZE_BOX)", py);
+			Assert.Contains("\t\tself.button1 = wx.Button(self.panel, -1, 'Don\\'t press', (15,17), (100, 30))", py);
 			Assert.Contains("\t\tself.button1.SetBackgroundColour(wx.Colour(255, 0, 0))", py);
 			Assert.Contains("\t\tself.textbox1 = wx.TextCtrl(self.panel, -1, 'hello', (15,57), size=(140, ", py);
 			Assert.Contains(", style=wx.TE_MULTILINE)", py);
@@ -141,10 +141,12 @@ namespace guie.Tests
 			Assert.Contains("\t\tself.treeview1_000 = self.treeview1.AppendItem(self.treeview1_00, \"deep\")", py);
 			Assert.Contains("\t\tdt_Today = wx.DateTimeFromDMY(", py);
 
-			Assert.Contains("\t\t@button1 = Button.new(@panel, -1, 'Press', Point.new(15,17), Size.new(100, 30))", Export(GuiTypeEnum.wxRuby, file));
-			Assert.Contains("\t\t$this->{button1} = Wx::Button->new($panel, -1, 'Press',[15,17], [100, 30]);", Export(GuiTypeEnum.wxPerl, file));
+			Assert.Contains("\t\t@button1 = Button.new(@panel, -1, 'Don\\'t press', Point.new(15,17), Size.new(100, 30))", Export(GuiTypeEnum.wxRuby, file));
+			string perl = Export(GuiTypeEnum.wxPerl, file);
+			Assert.Contains("\t\tmy $this = $class->SUPER::new( undef, -1, 'Sam\\'s sample', [-1,-1], [420, 320]);", perl);
+			Assert.Contains("\t\t$this->{button1} = Wx::Button->new($panel, -1, 'Don\\'t press',[15,17], [100, 30]);", perl);
 			string ipy = Export(GuiTypeEnum.IronPython, file);
-			Assert.Contains("\t\tself.button1 = Button(Text='Press', Location=Point(15,17), Size=Size(100, 30))", ipy);
+			Assert.Contains("\t\tself.button1 = Button(Text='Don\\'t press', Location=Point(15,17), Size=Size(100, 30))", ipy);
 			Assert.Contains("\t\tself.groupbox1.Controls.Add(self.label1)", ipy);
 		}
 

@@ -2,6 +2,8 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Xunit;
 
@@ -153,33 +155,70 @@ namespace guie.Tests
 		}
 
 		[Fact]
-		public void IronPythonListViewRowsAndSaveDialogsAreWrittenAsTheyRun()
+		public void IronPythonLinesAreWrittenAsTheyRun()
 		{
 			Design d = new Design();
 			ListViewType listview = (ListViewType)d.Draw("ListView", 40, 40, 200, 140).prop;
 			listview.Items.Add(new ListViewItem(new string[] { "row", "cell" }));
 			d.Draw("Save Dialog", 220, 40, 252, 72);
+			d.Window.props.StayOnTop = true;
 
 			string ipy = SaveAndExport(d, GuiTypeEnum.IronPython);
 
 			Assert.Contains("listview1_item01.Text = \"cell\"", ipy);
 			Assert.DoesNotContain("listview1_item00", ipy);
 			Assert.Contains("self.dialogsave1 = SaveFileDialog(Title='Choose a file',", ipy);
+			Assert.Contains("self.TopMost = 1", ipy);
 		}
 
 		[Fact]
-		public void ACalendarDateIsReadInTheOrderTheCultureWritesIt()
+		public void AFileWithNoSpaceBetweenTagsOrCheckValuesIsReadWhole()
+		{
+			Design d = new Design();
+			((TreeViewType)d.Draw("TreeView", 40, 40, 140, 140).prop).Nodes.Add("first");
+			d.Draw("CheckBox", 160, 40, 260, 64);
+			d.Draw("RadioButton", 160, 80, 260, 104);
+			string file = Files.Temp("design.guiml");
+			Assert.True(d.manager.guimlSave(d.id, file));
+			string xml = Regex.Replace(File.ReadAllText(file), @">\s+<", "><");
+			File.WriteAllText(file, Regex.Replace(xml, "<Value type=\"System.Boolean\">\\w+</Value>", ""), Encoding.Unicode);
+
+			Design e = new Design();
+			Assert.True(e.manager.guimlOpen(e.id, file));
+			Assert.Equal(new Point(40, 40), e.Controls.GetStruct("treeview1").ctrl.Location);
+			using (new Answer("OK"))
+				foreach (GuiTypeEnum type in new GuiTypeEnum[] { GuiTypeEnum.wxPython, GuiTypeEnum.wxRuby, GuiTypeEnum.wxPerl, GuiTypeEnum.IronPython })
+				{
+					Assert.True(new GUICreatorFactory(type).GUIMLManager.Export(file, file + ".out"));
+					string code = File.ReadAllText(file + ".out");
+					Assert.Contains("35,17", code);
+					Assert.DoesNotContain("." + Environment.NewLine, code);
+					Assert.DoesNotContain("->;", code);
+				}
+		}
+
+		[Fact]
+		public void DatesAreReadAndFontSizesWrittenWhateverTheCulture()
 		{
 			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
 			try
 			{
-				foreach (string name in new string[] { "en-US", "en-GB" })
+				foreach (string name in new string[] { "en-US", "en-GB", "de-DE" })
 				{
 					System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(name);
 					Design d = new Design();
 					((MonthCalendarType)d.Draw("Calendar", 40, 40, 240, 200).prop).Today = new DateTime(2020, 5, 3);
+					((ButtonType)d.Draw("Button", 260, 40, 340, 70).prop).Font = new Font("Arial", 9.75f);
+					((DialogFontType)d.Draw("Font Dialog", 260, 100, 292, 132).prop).SelectedFont = new Font("Arial", 9.75f);
 
-					Assert.Contains("dt_Today = DateTime(2020, 5, 3)", SaveAndExport(d, GuiTypeEnum.IronPython));
+					string ipy = SaveAndExport(d, GuiTypeEnum.IronPython);
+					Assert.Contains("dt_Today = DateTime(2020, 5, 3)", ipy);
+					Assert.Contains("', 9.75)" + Environment.NewLine, ipy);
+					Assert.Contains("', 9.75))" + Environment.NewLine, ipy);
+					Assert.Contains("set_font(Font.new(9.75, ", SaveAndExport(d, GuiTypeEnum.wxRuby));
+					string py = SaveAndExport(d, GuiTypeEnum.wxPython);
+					Assert.Contains("SetFont(wx.Font(9.75, ", py);
+					Assert.Contains("SetInitialFont(wx.Font(9.75, ", py);
 				}
 			}
 			finally
