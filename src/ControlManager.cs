@@ -53,8 +53,8 @@ namespace guie
 		Hashtable control_counter = new Hashtable();
 
 		ContextMenuStrip rightMenuControl;
-		ToolStripMenuItem menuItem1;
-		ToolStripMenuItem menuItem2;
+		ToolStripMenuItem menuDelete;
+		ToolStripMenuItem menuProperties;
 
 		public DAddCtrl AddCtrl;
 		public DDelCtrl DelCtrl;
@@ -107,13 +107,13 @@ namespace guie
 			}
 
 			rightMenuControl = new ContextMenuStrip();
-			menuItem1 = new ToolStripMenuItem();
-			menuItem2 = new ToolStripMenuItem();
-			rightMenuControl.Items.AddRange(new ToolStripItem[] { menuItem1, menuItem2 });
-			menuItem1.Text = "Delete";
-			menuItem1.Click += new EventHandler(menuItem1_click);
-			menuItem2.Text = "Properties";
-			menuItem2.Click += new EventHandler(menuItem2_click);
+			menuDelete = new ToolStripMenuItem();
+			menuProperties = new ToolStripMenuItem();
+			rightMenuControl.Items.AddRange(new ToolStripItem[] { menuDelete, menuProperties });
+			menuDelete.Text = "Delete";
+			menuDelete.Click += new EventHandler(menuDelete_Click);
+			menuProperties.Text = "Properties";
+			menuProperties.Click += new EventHandler(menuProperties_Click);
 		}
 
 		/// <summary>
@@ -1057,7 +1057,7 @@ namespace guie
 		/// <summary>
 		/// Deletes through the same confirmation as the Delete key and closes the menu state.
 		/// </summary>
-		private void menuItem1_click(object sender, System.EventArgs e)
+		private void menuDelete_Click(object sender, System.EventArgs e)
 		{
 			PreClearControls();
 			right_menu_open = false;
@@ -1066,7 +1066,7 @@ namespace guie
 		/// <summary>
 		/// Shows the first selected control's properties when several are selected.
 		/// </summary>
-		private void menuItem2_click(object sender, System.EventArgs e)
+		private void menuProperties_Click(object sender, System.EventArgs e)
 		{
 			if (selectedControls.Count > 0)
 			{
