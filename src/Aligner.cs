@@ -44,14 +44,14 @@ namespace guie
       // Left edge the block should have: with a form 300 wide and a block 100 wide, the block
       // should start at x = 100.
       int correctSize = (parentWidth - width) / 2;
-      int corrction = ctrlLeftMost.Location.X - correctSize;
+      int correction = ctrlLeftMost.Location.X - correctSize;
 
       foreach (ControlStruct cstruct in controls)
       {
         // Moves the property object and the selection frame, not the control directly, and shifts
         // every item by the same amount.
-        cstruct.prop.Location = new Point(cstruct.prop.Location.X - corrction, cstruct.prop.Location.Y);
-        cstruct.selection.Location = new Point(cstruct.selection.Location.X - corrction, cstruct.selection.Location.Y);
+        cstruct.prop.Location = new Point(cstruct.prop.Location.X - correction, cstruct.prop.Location.Y);
+        cstruct.selection.Location = new Point(cstruct.selection.Location.X - correction, cstruct.selection.Location.Y);
       }
     }
 
@@ -82,12 +82,12 @@ namespace guie
 
       int height = bottomMost - topMost;
       int correctSize = (parentHeight - height) / 2;
-      int corrction = ctrlTopMost.Location.Y - correctSize;
+      int correction = ctrlTopMost.Location.Y - correctSize;
 
       foreach (ControlStruct cstruct in controls)
       {
-        cstruct.prop.Location = new Point(cstruct.prop.Location.X, cstruct.prop.Location.Y - corrction);
-        cstruct.selection.Location = new Point(cstruct.selection.Location.X, cstruct.selection.Location.Y - corrction);
+        cstruct.prop.Location = new Point(cstruct.prop.Location.X, cstruct.prop.Location.Y - correction);
+        cstruct.selection.Location = new Point(cstruct.selection.Location.X, cstruct.selection.Location.Y - correction);
       }
     }
 
@@ -211,9 +211,9 @@ namespace guie
           // Integer halving: a 25 high anchor at y = 10 gives a middle at 22, so a 10 high control
           // is placed at y = 17.
           int newY = ctrl.Location.Y + ctrl.Height / 2 - cstruct.ctrl.Height / 2;
-          int corrention = newY - cstruct.ctrl.Location.Y;
+          int correction = newY - cstruct.ctrl.Location.Y;
           cstruct.ctrl.Location = new Point(cstruct.ctrl.Location.X, newY);
-          cstruct.selection.Location = new Point(cstruct.selection.Location.X, cstruct.selection.Location.Y + corrention);
+          cstruct.selection.Location = new Point(cstruct.selection.Location.X, cstruct.selection.Location.Y + correction);
         }
       }
     }
@@ -243,9 +243,9 @@ namespace guie
         if (cstruct.ctrl != ctrl)
         {
           int newX = ctrl.Location.X + ctrl.Width / 2 - cstruct.ctrl.Width / 2;
-          int corrention = newX - cstruct.ctrl.Location.X;
+          int correction = newX - cstruct.ctrl.Location.X;
           cstruct.ctrl.Location = new Point(newX, cstruct.ctrl.Location.Y);
-          cstruct.selection.Location = new Point(cstruct.selection.Location.X + corrention, cstruct.selection.Location.Y);
+          cstruct.selection.Location = new Point(cstruct.selection.Location.X + correction, cstruct.selection.Location.Y);
         }
       }
     }
@@ -280,9 +280,9 @@ namespace guie
           lastX = cstruct.ctrl.Location.X + cstruct.ctrl.Width;
         else
         {
-          int corrention = ( lastX + correctDiff) - cstruct.ctrl.Location.X;
+          int correction = ( lastX + correctDiff) - cstruct.ctrl.Location.X;
           cstruct.ctrl.Location = new Point(lastX + correctDiff, cstruct.ctrl.Location.Y);
-          cstruct.selection.Location = new Point(cstruct.selection.Location.X + corrention, cstruct.selection.Location.Y);
+          cstruct.selection.Location = new Point(cstruct.selection.Location.X + correction, cstruct.selection.Location.Y);
           // Measured after the move, so each gap is counted from the control's new position.
           lastX = cstruct.ctrl.Location.X + cstruct.ctrl.Width;
         }
@@ -317,9 +317,9 @@ namespace guie
           lastY = cstruct.ctrl.Location.Y + cstruct.ctrl.Height;
         else
         {
-          int corrention = (lastY + correctDiff) - cstruct.ctrl.Location.Y;
+          int correction = (lastY + correctDiff) - cstruct.ctrl.Location.Y;
           cstruct.ctrl.Location = new Point(cstruct.ctrl.Location.X, lastY + correctDiff);
-          cstruct.selection.Location = new Point(cstruct.selection.Location.X, cstruct.selection.Location.Y + corrention);
+          cstruct.selection.Location = new Point(cstruct.selection.Location.X, cstruct.selection.Location.Y + correction);
           lastY = cstruct.ctrl.Location.Y + cstruct.ctrl.Height;
         }
       }
@@ -344,11 +344,11 @@ namespace guie
         }
         else
         {
-          int corrention = cstruct.ctrl.Width - width;
+          int correction = cstruct.ctrl.Width - width;
           cstruct.ctrl.Width = width;
           // The selection frame grows or shrinks by the same amount, so it stays the same margin
           // around the control.
-          cstruct.selection.Width = cstruct.selection.Width - corrention;
+          cstruct.selection.Width = cstruct.selection.Width - correction;
         }
         cnt++;
       }
@@ -372,9 +372,9 @@ namespace guie
         }
         else
         {
-          int corrention = cstruct.ctrl.Height - height;
+          int correction = cstruct.ctrl.Height - height;
           cstruct.ctrl.Height = height;
-          cstruct.selection.Height = cstruct.selection.Height - corrention;
+          cstruct.selection.Height = cstruct.selection.Height - correction;
         }
         cnt++;
       }

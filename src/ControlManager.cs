@@ -923,7 +923,7 @@ namespace guie
 		/// control's location is relative to its group, so the group's location is added to compare
 		/// in form coordinates.
 		/// </summary>
-		private bool isOverlaping(ControlType ctrl1, ControlType ctrl2)
+		private bool isOverlapping(ControlType ctrl1, ControlType ctrl2)
 		{
 			bool found_x;
 			bool found_y;
@@ -983,7 +983,7 @@ namespace guie
 		/// Run after loading to rebuild nesting from each control's stored group name. Names that
 		/// match no control are skipped and leave the control where it is.
 		/// </summary>
-		public void DoGroupAssosciation()
+		public void DoGroupAssociation()
 		{
 			foreach(ControlStruct cstruct in controls)
 			{
@@ -1021,7 +1021,7 @@ namespace guie
 					if(group.Equals(cstruct2) == false)
 					{
 						//if group contains control, add to group
-						if(isOverlaping(cstruct2.prop, group.prop))
+						if(isOverlapping(cstruct2.prop, group.prop))
 						{
 							if(cstruct2.prop.isGrouped() == false)
 								AddToGroup(group, cstruct2, false);

@@ -475,7 +475,7 @@ namespace guie {
 				} // while
 
 				// another hardcoded malarky
-				control_manager.DoGroupAssosciation();
+				control_manager.DoGroupAssociation();
 
 			}catch(Exception e){
 				frmError.Show(e, "Error Opening File!");

@@ -45,7 +45,7 @@ namespace guie
         public TimeTravel.DAddUndo AddUndo;
         public delegate void DMarkChange();
         public DMarkChange MarkChange;
-        public delegate void DDropControl(string controlTyppe, Point dropPos);
+        public delegate void DDropControl(string controlType, Point dropPos);
         public ControlManager.DMarkMousePosition MarkMousePosition;
         public DDropControl DropControl;
 

@@ -75,7 +75,7 @@ namespace guie.Tests
 			ControlStruct label = d.Draw("Label", 40, 180, 120, 200);
 			((LabelType)label.prop).Text = "inside";
 			label.prop.SetGroupName("groupbox1");
-			d.Controls.DoGroupAssosciation();
+			d.Controls.DoGroupAssociation();
 			return d;
 		}
 
