@@ -43,8 +43,8 @@ namespace guie
       int width = rightMost - leftMost;
       // Left edge the block should have: with a form 300 wide and a block 100 wide, the block
       // should start at x = 100.
-      int correctSize = (parentWidth - width) / 2;
-      int correction = ctrlLeftMost.Location.X - correctSize;
+      int correctLeft = (parentWidth - width) / 2;
+      int correction = ctrlLeftMost.Location.X - correctLeft;
 
       foreach (ControlStruct cstruct in controls)
       {
@@ -81,8 +81,8 @@ namespace guie
       }
 
       int height = bottomMost - topMost;
-      int correctSize = (parentHeight - height) / 2;
-      int correction = ctrlTopMost.Location.Y - correctSize;
+      int correctTop = (parentHeight - height) / 2;
+      int correction = ctrlTopMost.Location.Y - correctTop;
 
       foreach (ControlStruct cstruct in controls)
       {
