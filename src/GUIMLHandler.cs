@@ -31,8 +31,8 @@ namespace guie {
 			// null and non-string values go through.
 			if (val != ""){
 				Control ctrl = (Control)stack_controls.Peek();
-				ControlType ctrl_struct = control_manager.GetProp(ctrl);
-				Type type = ctrl_struct.GetType();
+				ControlType ctrl_prop = control_manager.GetProp(ctrl);
+				Type type = ctrl_prop.GetType();
 				try{
 					PropertyInfo propInfo = type.GetProperty(name);
 					System.Type proptype = propInfo.PropertyType;
@@ -46,7 +46,7 @@ namespace guie {
 					// Convert.ChangeType needs the value to already match or be convertible to the
 					// property type; any failure, including an unknown property name, is swallowed
 					// so one bad entry does not stop the load.
-					propInfo.SetValue(ctrl_struct, Convert.ChangeType(val, proptype), null);
+					propInfo.SetValue(ctrl_prop, Convert.ChangeType(val, proptype), null);
 				}catch(Exception){ }
 			}
 		}
@@ -454,8 +454,8 @@ namespace guie {
 									}else if (reader.Name == "GroupName"){ // another hardcoding job sighs
 										if (val != "" && val != null){
 											Control ctrl = (Control)controls_stack.Peek();
-											ControlType ctrl_struct = control_manager.GetProp(ctrl);
-											ctrl_struct.SetGroupName(val);
+											ControlType ctrl_prop = control_manager.GetProp(ctrl);
+											ctrl_prop.SetGroupName(val);
 										}
 									}else{
 										SetProp(controls_stack, reader.Name, val);
