@@ -47,7 +47,6 @@ namespace guie
 		public ArrayList controls = new ArrayList();
 		public ArrayList selectedControls = new ArrayList();
 		PictureBox[] pbSqr = new PictureBox[8];
-		Panel pnl;
 		Point start_point;
 
 		Hashtable control_counter = new Hashtable();
@@ -695,9 +694,7 @@ namespace guie
 			bool do_resize = true;
 			bool continue_resize = true;
 			Size size = new System.Drawing.Size(ctrl.Width, ctrl.Height);
-			Size old_size = new System.Drawing.Size(ctrl.Width, ctrl.Height);
 			Point loc = ctrl.Location;
-			Point old_loc = ctrl.Location;
 
 			if (do_move)
 			{

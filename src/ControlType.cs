@@ -35,8 +35,7 @@ namespace guie
 		/// </summary>
 		public virtual Drawing.Point Location {
 			get {
-				Drawing.Point rtnp = ctrl.Location;
-				return new Drawing.Point(rtnp.X-Settings.CTRL_OFFSET_X,ctrl.Location.Y-Settings.CTRL_OFFSET_Y);
+				return new Drawing.Point(ctrl.Location.X-Settings.CTRL_OFFSET_X,ctrl.Location.Y-Settings.CTRL_OFFSET_Y);
 			} set {
 				// Each axis below the minimum is raised to it.
 				Drawing.Point np = value;

@@ -91,7 +91,7 @@ namespace guie
                 // level.
                 variable_name = name + count + i.ToString();
                 res += AddIndentation(2) + variable_name + " = TreeNode('" + childNode.Text + "')" + Environment.NewLine;
-                res += AddIndentation(2) + father + ".Nodes.Add(" + variable_name + ")" + Environment.NewLine; ;
+                res += AddIndentation(2) + father + ".Nodes.Add(" + variable_name + ")" + Environment.NewLine;
                 // Recursion happens after the node is added to its parent, so each parent variable
                 // is defined before its children refer to it.
                 res += ConvTreeNodes(childNode.Nodes, variable_name, name, count + i.ToString());
@@ -278,8 +278,7 @@ namespace guie
 
             if (myHash.ContainsKey(cursor))
             {
-                string wxRuby = (string)myHash[cursor];
-                return wxRuby;
+                return (string)myHash[cursor];
             }
             else
                 return "Cursors.Default"; //if can't find it, we send Default

@@ -275,10 +275,9 @@ namespace guie
 
 			if (h.ContainsKey(cursor))
 			{
-				string dummy = (string)(h[cursor]);
 				// The name after the "wx" prefix is upper-cased, so "wxSizeNS" is returned as
 				// "wxSIZENS".
-				return "wx" + dummy.Substring(2).ToUpper();
+				return "wx" + ((string)h[cursor]).Substring(2).ToUpper();
 			}			
 			else
 			{

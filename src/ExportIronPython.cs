@@ -3,7 +3,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using System.Collections;
-using guie;
 using System.Diagnostics;
 
 namespace guie

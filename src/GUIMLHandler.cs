@@ -425,7 +425,6 @@ namespace guie {
 									SetProp(controls_stack, reader.Name, day);
 								}else if (type == "System.Windows.Forms.TreeNodeCollection"){
 									string treename = reader.Name;
-									XmlDocument xmldoc = new XmlDocument();
 									// ReadInnerXml consumes the nested node markup and moves the
 									// reader past this element, so the name is captured first.
 									string inner = reader.ReadInnerXml();

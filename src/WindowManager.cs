@@ -101,9 +101,7 @@ namespace guie
 
             // Unlike the form lookup, an unknown id does not throw. It returns a new empty
             // WindowStruct, so callers get default fields instead of an exception.
-            WindowStruct a = new WindowStruct();
-
-            return a;
+            return new WindowStruct();
         }
 
         private void MyMarkChange()
