@@ -17,8 +17,8 @@ namespace guie
 		private string _groupname = "";
 		private Control ctrl;
 		
-		public readonly int CTRL_OFFSET_X = 5;
-		public readonly int CTRL_OFFSET_Y = 23;
+		public readonly int CTRL_OFFSET_X = Settings.CTRL_OFFSET_X;
+		public readonly int CTRL_OFFSET_Y = Settings.CTRL_OFFSET_Y;
 		private Cursor RealCursor = Cursors.Default;
 		
 		public ControlType(Control ctrl) {

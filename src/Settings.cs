@@ -24,7 +24,7 @@ namespace guie
 		public static int CONTROL_CURSOR_AREA = 5;
 		public static int CONTROL_COMBO_OFFSET_FIX = 0;
 
-		// Must equal ControlType's readonly offsets: the design area starts below the caption bar.
+		// The design area starts below the caption bar; ControlType's readonly offsets take these.
 		public static int CTRL_OFFSET_X = 5;
 		public static int CTRL_OFFSET_Y = 23;
 
