@@ -9,8 +9,8 @@ namespace guie
 {
 	public class frmSettings : System.Windows.Forms.Form
 	{
-		private System.Windows.Forms.Button button2;
-		private System.Windows.Forms.Button button3;
+		private System.Windows.Forms.Button btnSave;
+		private System.Windows.Forms.Button btnCancel;
 
 		private Hashtable panels;
 		private System.Windows.Forms.Panel currentPanel;
@@ -29,7 +29,7 @@ namespace guie
 		private System.Windows.Forms.Label label5;
 		private System.Windows.Forms.Panel pnlPython;
 		private System.Windows.Forms.CheckBox cbUsePyDefault;
-		private System.Windows.Forms.Button button1;
+		private System.Windows.Forms.Button btnPythonBrowse;
 		private System.Windows.Forms.TextBox txtPythonPath;
 		private System.Windows.Forms.Label label4;
 		private System.Windows.Forms.Panel pnlExport;
@@ -119,8 +119,8 @@ namespace guie
 																																		   treeNode3,
 																																		   treeNode4,
 																																		   treeNode5});
-			this.button2 = new System.Windows.Forms.Button();
-			this.button3 = new System.Windows.Forms.Button();
+			this.btnSave = new System.Windows.Forms.Button();
+			this.btnCancel = new System.Windows.Forms.Button();
 			this.folderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
 			this.errorProvider = new System.Windows.Forms.ErrorProvider(this.components);
 			this.treeOptions = new System.Windows.Forms.TreeView();
@@ -147,7 +147,7 @@ namespace guie
 			this.txtIronPythonPath = new System.Windows.Forms.TextBox();
 			this.label7 = new System.Windows.Forms.Label();
 			this.cbUsePyDefault = new System.Windows.Forms.CheckBox();
-			this.button1 = new System.Windows.Forms.Button();
+			this.btnPythonBrowse = new System.Windows.Forms.Button();
 			this.txtPythonPath = new System.Windows.Forms.TextBox();
 			this.label4 = new System.Windows.Forms.Label();
 			this.pnlRuby = new System.Windows.Forms.Panel();
@@ -170,26 +170,26 @@ namespace guie
 			this.pnlPerl.SuspendLayout();
 			this.SuspendLayout();
 			// 
-			// button2
+			// btnSave
 			// 
-			this.button2.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(177)));
-			this.button2.Location = new System.Drawing.Point(323, 240);
-			this.button2.Name = "button2";
-			this.button2.Size = new System.Drawing.Size(75, 23);
-			this.button2.TabIndex = 1;
-			this.button2.Text = "Save";
-			this.button2.Click += new System.EventHandler(this.button2_Click);
+			this.btnSave.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(177)));
+			this.btnSave.Location = new System.Drawing.Point(323, 240);
+			this.btnSave.Name = "btnSave";
+			this.btnSave.Size = new System.Drawing.Size(75, 23);
+			this.btnSave.TabIndex = 1;
+			this.btnSave.Text = "Save";
+			this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
 			// 
-			// button3
+			// btnCancel
 			// 
-			this.button3.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			this.button3.CausesValidation = false;
-			this.button3.Location = new System.Drawing.Point(158, 240);
-			this.button3.Name = "button3";
-			this.button3.Size = new System.Drawing.Size(75, 23);
-			this.button3.TabIndex = 11;
-			this.button3.Text = "Cancel";
-			this.button3.Click += new System.EventHandler(this.button3_Click);
+			this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			this.btnCancel.CausesValidation = false;
+			this.btnCancel.Location = new System.Drawing.Point(158, 240);
+			this.btnCancel.Name = "btnCancel";
+			this.btnCancel.Size = new System.Drawing.Size(75, 23);
+			this.btnCancel.TabIndex = 11;
+			this.btnCancel.Text = "Cancel";
+			this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
 			// 
 			// errorProvider
 			// 
@@ -393,7 +393,7 @@ namespace guie
 			this.pnlPython.BackColor = System.Drawing.Color.LemonChiffon;
 			this.pnlPython.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.pnlPython.Controls.Add(this.cbUsePyDefault);
-			this.pnlPython.Controls.Add(this.button1);
+			this.pnlPython.Controls.Add(this.btnPythonBrowse);
 			this.pnlPython.Controls.Add(this.txtPythonPath);
 			this.pnlPython.Controls.Add(this.label4);
 			this.pnlPython.Location = new System.Drawing.Point(246, 298);
@@ -446,17 +446,17 @@ namespace guie
 			this.cbUsePyDefault.Size = new System.Drawing.Size(184, 24);
 			this.cbUsePyDefault.TabIndex = 8;
 			this.cbUsePyDefault.Text = "Use default .py association";
-			this.cbUsePyDefault.CheckedChanged += new System.EventHandler(this.cbPythonPathNone_CheckedChanged);
+			this.cbUsePyDefault.CheckedChanged += new System.EventHandler(this.cbUsePyDefault_CheckedChanged);
 			// 
-			// button1
+			// btnPythonBrowse
 			// 
-			this.button1.Location = new System.Drawing.Point(176, 28);
-			this.button1.Name = "button1";
-			this.button1.Size = new System.Drawing.Size(56, 20);
-			this.button1.TabIndex = 7;
-			this.button1.Text = "browse";
-			this.button1.UseVisualStyleBackColor = true;
-			this.button1.Click += new System.EventHandler(this.button1_Click);
+			this.btnPythonBrowse.Location = new System.Drawing.Point(176, 28);
+			this.btnPythonBrowse.Name = "btnPythonBrowse";
+			this.btnPythonBrowse.Size = new System.Drawing.Size(56, 20);
+			this.btnPythonBrowse.TabIndex = 7;
+			this.btnPythonBrowse.Text = "browse";
+			this.btnPythonBrowse.UseVisualStyleBackColor = true;
+			this.btnPythonBrowse.Click += new System.EventHandler(this.btnPythonBrowse_Click);
 			// 
 			// txtPythonPath
 			// 
@@ -543,7 +543,7 @@ namespace guie
 			this.cbUsePlDefault.Size = new System.Drawing.Size(184, 24);
 			this.cbUsePlDefault.TabIndex = 12;
 			this.cbUsePlDefault.Text = "Use default .pl association";
-			this.cbUsePlDefault.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+			this.cbUsePlDefault.CheckedChanged += new System.EventHandler(this.cbUsePlDefault_CheckedChanged);
 			// 
 			// btnPerlBrowse
 			// 
@@ -553,7 +553,7 @@ namespace guie
 			this.btnPerlBrowse.TabIndex = 11;
 			this.btnPerlBrowse.Text = "browse";
 			this.btnPerlBrowse.UseVisualStyleBackColor = true;
-			this.btnPerlBrowse.Click += new System.EventHandler(this.button4_Click);
+			this.btnPerlBrowse.Click += new System.EventHandler(this.btnPerlBrowse_Click);
 			// 
 			// txtPerlPath
 			// 
@@ -590,8 +590,8 @@ namespace guie
 			this.Controls.Add(this.pnlPython);
 			this.Controls.Add(this.pnlExport);
 			this.Controls.Add(this.treeOptions);
-			this.Controls.Add(this.button2);
-			this.Controls.Add(this.button3);
+			this.Controls.Add(this.btnSave);
+			this.Controls.Add(this.btnCancel);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
@@ -622,7 +622,7 @@ namespace guie
 		{
 			// Shrinks the designer's 843x470 layout to the Save button's corner, as the layout was
 			// scaled to the font, so that only the page moved to (160,17) falls inside the form.
-			this.ClientSize = new Size(button2.Right + 12, button2.Bottom + 12);
+			this.ClientSize = new Size(btnSave.Right + 12, btnSave.Bottom + 12);
 			PlacePanel("general");
 
 			cbShowCode.Checked = Settings.SHOW_CODE;
@@ -685,7 +685,7 @@ namespace guie
 			folderBrowserDialog1.RootFolder = Environment.SpecialFolder.MyComputer;
 		}
 
-		private void cbPythonPathNone_CheckedChanged(object sender, System.EventArgs e)
+		private void cbUsePyDefault_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if ( cbUsePyDefault.Checked )
 			{
@@ -697,7 +697,7 @@ namespace guie
 			}
 		}
 
-		private void button2_Click(object sender, System.EventArgs e)
+		private void btnSave_Click(object sender, System.EventArgs e)
 		{
 			// A blank space count is refused before anything is stored, and the dialog stays open.
 			int numspace;
@@ -775,7 +775,7 @@ namespace guie
 			}
 		}
 
-		private void button3_Click(object sender, System.EventArgs e)
+		private void btnCancel_Click(object sender, System.EventArgs e)
 		{
 			Close();
 		}
@@ -784,7 +784,7 @@ namespace guie
 		/// Accepts the folder only if it holds python.exe, and stores the full file path, for
 		/// example C:\Python\python.exe.
 		/// </summary>
-		private void button1_Click(object sender, System.EventArgs e)
+		private void btnPythonBrowse_Click(object sender, System.EventArgs e)
 		{
 			if ( folderBrowserDialog1.ShowDialog() != DialogResult.OK ) return;
 
@@ -907,7 +907,7 @@ namespace guie
 			currentPanel = pnl;
 		}
 
-		private void button4_Click(object sender, System.EventArgs e)
+		private void btnPerlBrowse_Click(object sender, System.EventArgs e)
 		{
 			if ( folderBrowserDialog1.ShowDialog() != DialogResult.OK ) return;
 
@@ -923,7 +923,7 @@ namespace guie
 			}
 		}
 
-		private void checkBox1_CheckedChanged(object sender, System.EventArgs e)
+		private void cbUsePlDefault_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if ( cbUsePlDefault.Checked )
 			{

@@ -131,7 +131,7 @@ namespace guie.Tests
 				TabTypeEnum tabtype = Settings.TABTYPE;
 				((RadioButton)settings.Controls.Find("rbSpace", true)[0]).Checked = true;
 				settings.Controls.Find("mtxtNumSpace", true)[0].Text = "";
-				((Button)settings.Controls.Find("button2", true)[0]).PerformClick();
+				((Button)settings.Controls.Find("btnSave", true)[0]).PerformClick();
 				Assert.True(settings.Visible);
 				Assert.Equal(tabtype, Settings.TABTYPE);
 			}
